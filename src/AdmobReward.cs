@@ -1,0 +1,43 @@
+/*
+ * Keeps rewarded placements for bulk requests and turns callbacks into states. A reward reports
+ * Finish. Closing reports Skipped and requests the saved placement again.
+ */
+using System;
+using UnityEngine;
+using System.Collections.Generic;
+
+[System.Serializable]
+public class RewardPlacement {
+    public string id;
+}
+
+public static class AdmobReward {
+    static List<RewardPlacement> placements = new List<RewardPlacement>();
+    static RewardPlacement savedPlacement;
+    static void OnRewarded(object sender) {
+        AdController.OnAdState(AdStates.Finish);
+    }
+    static void OnClosed(object sender, EventArgs e) {
+        // After a Finish, AdController's latch drops this Skipped until the next Show, so a
+        // rewarded close reports only Finish.
+        AdController.OnAdState(AdStates.Skipped);
+        OnRequest(savedPlacement);
+    }
+    static void OnRequest(RewardPlacement placement) {
+
+    }
+    public static void Init(RewardPlacement placement) {
+        if (placements.Contains(placement) || placement == null) return;
+        placements.Add(placement);
+    }
+    public static void Show(RewardPlacement placement) {
+
+    }
+    public static void Request() {
+        var list = placements;
+        for (int i = 0; i < list.Count; i++) OnRequest(list[i]);
+    }
+    public static RewardPlacement GetSavedPlacement() {
+        return savedPlacement;
+    }
+}

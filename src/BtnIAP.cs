@@ -1,0 +1,19 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class BtnIAP : MonoBehaviour
+{
+    #region Methods
+    private void OnEnable()
+    {
+        if (!gameObject.GetComponent<Button>())
+        {
+            return;
+        }
+
+        gameObject.GetComponent<Button>().onClick.AddListener(() => {
+            UIIAP.Show();
+        });
+    }
+    #endregion
+}

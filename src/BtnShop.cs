@@ -1,0 +1,19 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class BtnShop : MonoBehaviour
+{
+    #region Methods
+    private void OnEnable()
+    {
+        if (!gameObject.GetComponent<Button>())
+        {
+            return;
+        }
+
+        gameObject.GetComponent<Button>().onClick.AddListener(() => {
+            UIShop.Show();
+        });
+    }
+    #endregion
+}

@@ -1,0 +1,58 @@
+using System;
+using System.IO;
+using System.Xml.Serialization;
+using UnityEngine;
+
+public static class XmlPath
+{
+    private static XmlSerializer xml;
+
+    /// <summary>
+    /// 取得路徑
+    /// </summary>
+    /// <returns></returns>
+    public static string GetPath()
+    {
+        string dir = Application.persistentDataPath + "/";
+        return dir;
+    }
+
+    /// <summary>
+    /// 加載
+    /// </summary>
+    /// <typeparam name="T">類型</typeparam>
+    /// <param name="fileName">路徑</param>
+    /// <returns></returns>
+    public static T Load<T>(string fileName)
+    {
+        xml = new XmlSerializer(typeof(T));
+        //實際路徑
+        if (File.Exists(GetPath() + fileName + ".xml"))
+        {
+            FileStream r = new FileStream(GetPath() + fileName + ".xml", FileMode.Open);
+            object obj = xml.Deserialize(r);
+            r.Close();
+            return (T)Convert.ChangeType(obj, typeof(T));
+        }
+
+        //編譯路徑
+        TextReader t = new StringReader(new TextAsset(GetPath() + fileName + ".xml").text);
+        object objs = xml.Deserialize(t);
+        t.Close();
+        return (T)Convert.ChangeType(objs, typeof(T));
+    }
+    /// <summary>
+    /// 保存
+    /// </summary>
+    /// <typeparam name="T">類型</typeparam>
+    /// <param name="fileName">路徑</param>
+    /// <param name="obj">物件</param>
+    public static void Save<T>(string fileName, T obj)
+    {
+        xml = new XmlSerializer(typeof(T));
+
+        FileStream w = new FileStream(GetPath() + fileName + ".xml", FileMode.Create);
+        xml.Serialize(w, obj);
+        w.Close();
+    }
+}
