@@ -118,7 +118,7 @@ public class AudiosManager : MonoBehaviour
     /// <param name="kind">種類</param>
     /// <param name="clip">音效</param>
     /// <param name="isLoop">循環</param>
-    public void Play(AudioKind kind, AudioClip clip, bool isLoop)
+    public void Play(AudioKind kind, AudioClip clip, bool isLoop = false)
     {
         switch (kind)
         {

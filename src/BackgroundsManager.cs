@@ -10,7 +10,7 @@ public class BackgroundTexture
     public Material backQuad;
 }
 
-public class BackgroundsManager : MonoBehaviour
+public class BackgroundsManager : Singleton<BackgroundsManager>
 {
     public BackgroundTexture[] backgrounds;
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class Inventory : MonoBehaviour
+public class Inventory : Singleton<Inventory>
 {
     public delegate void OnDisplay();
     public static event OnDisplay OnEventDisplay;

@@ -14,7 +14,7 @@ public class PlayedData
     public int stageUnlocked;
     public int levelAtStage;
 }
-public class LevelsManager : MonoBehaviour
+public class LevelsManager : Singleton<LevelsManager>
 {
     //Variables
     private string levelKey = "LevelsManager";

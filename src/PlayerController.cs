@@ -48,6 +48,10 @@ public class PlayerController : ToggleBehaviour
 		}
 	}
 
+	public static PlayerController Instance {
+		get { return Singleton<PlayerController>.Instance; }
+	}
+
 	Rigidbody2D mThisBody;
 	Collider2D mThisCollider;
 	StickmanRenderer mRenderer;

@@ -20,7 +20,7 @@ public class PlayerData
     public int equipting;
     public List<int> indexs = new List<int>();
 }
-public class PlayersManager : MonoBehaviour
+public class PlayersManager : Singleton<PlayersManager>
 {
     //Variables
     private string playerKey = "PlayersManager";

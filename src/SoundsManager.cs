@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class SoundsManager : MonoBehaviour
+public class SoundsManager : Singleton<SoundsManager>
 {
     //Object
     public AudioClip sfxSwinging;

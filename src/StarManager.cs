@@ -12,7 +12,7 @@ public class StarData
 {
     public List<StageStar> stages;
 }
-public class StarManager : MonoBehaviour
+public class StarManager : Singleton<StarManager>
 {
     //Variables
     private StarData data;
