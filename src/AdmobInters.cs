@@ -4,6 +4,7 @@
  */
 using System;
 using UnityEngine;
+using GoogleMobileAds.Api;
 using System.Collections.Generic;
 
 [System.Serializable]
@@ -19,7 +20,9 @@ public static class AdmobInters {
     }
     static void OnRequest(IntersPlacement placement) {
         if (AdController.IsConnecting()) {
-
+            Interstitial.OnClosed -= OnClosed; Interstitial.OnClosed += OnClosed;
+            if (!Interstitial.IsLoaded(placement.id)) Interstitial.Load(placement.id);
+            Interstitial.Show(placement.id);
         }
     }
     public static void Init(IntersPlacement placement) {

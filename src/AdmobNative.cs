@@ -6,6 +6,7 @@
  */
 using UnityEngine;
 using System.Collections.Generic;
+using GoogleMobileAds.Api;
 
 [System.Serializable]
 public class NativePlacement {
@@ -17,6 +18,7 @@ public static class AdmobNative {
     /// requested.
     /// </summary>
     static NativePlacement savedPlacement;
+    static NativeAd nativeAd;
     public static string headlineText;
     public static string bodyText;
     public static string adversiterText;
@@ -26,8 +28,9 @@ public static class AdmobNative {
     /// <summary>
     /// Indexed in step with a layout's image slots: entry i feeds adImages[i].
     /// </summary>
-    public static List<Texture2D> imagesTexture;
+    public static List<Texture2D> imagesTexture = new List<Texture2D>();
     static void OnLoaded(object sender) {
+        nativeAd = (NativeAd)sender;
         headlineText = GetHeadlineText();
         bodyText = GetBodyText();
         adversiterText = GetAdvertiserText();
@@ -44,7 +47,9 @@ public static class AdmobNative {
     }
     static void OnRequest(NativePlacement placement) {
         if (AdController.IsConnecting()) {
-
+            NativeAdLoader.OnLoaded -= OnLoaded; NativeAdLoader.OnLoaded += OnLoaded;
+            NativeAdLoader.OnFailedToLoad -= OnFailedToLoad; NativeAdLoader.OnFailedToLoad += OnFailedToLoad;
+            NativeAdLoader.Load(placement.id);
         }
     }
     public static void Init(NativePlacement placement) {
@@ -64,13 +69,13 @@ public static class AdmobNative {
     public static double GetStarRating() { return 0d; }
     public static string GetStore() { return null; }
     public static string GetPrice() { return null; }
-    public static string GetHeadlineText() { return null; }
-    public static string GetBodyText() { return null; }
-    public static string GetAdvertiserText() { return null; }
-    public static string GetCallToActionText() { return "View"; }
-    public static Texture2D GetIconTexture() { return null; }
-    public static Texture2D GetAdChoicesLogoTexture() { return null; }
-    public static List<Texture2D> GetImageTextures() { return new List<Texture2D>(); }
+    public static string GetHeadlineText() { return nativeAd.GetHeadlineText(); }
+    public static string GetBodyText() { return nativeAd.GetBodyText(); }
+    public static string GetAdvertiserText() { return nativeAd.GetAdvertiserText(); }
+    public static string GetCallToActionText() { return nativeAd.GetCallToActionText(); }
+    public static Texture2D GetIconTexture() { return nativeAd.GetIconTexture(); }
+    public static Texture2D GetAdChoicesLogoTexture() { return nativeAd.GetAdChoicesLogoTexture(); }
+    public static List<Texture2D> GetImageTextures() { return nativeAd.GetImageTextures(); }
     public static void RegisterAdChoicesLogoGameObject(GameObject objParam) { }
     public static void RegisterAdvertiserTextGameObject(GameObject objParam) { }
     public static void RegisterBodyTextGameObject(GameObject objParam) { }

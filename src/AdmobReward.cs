@@ -4,6 +4,7 @@
  */
 using System;
 using UnityEngine;
+using GoogleMobileAds.Api;
 using System.Collections.Generic;
 
 [System.Serializable]
@@ -24,14 +25,24 @@ public static class AdmobReward {
         OnRequest(savedPlacement);
     }
     static void OnRequest(RewardPlacement placement) {
-
+        if (AdController.IsConnecting()) {
+            RewardedVideo.OnRewarded -= OnRewarded; RewardedVideo.OnRewarded += OnRewarded;
+            RewardedVideo.OnClosed -= OnClosed; RewardedVideo.OnClosed += OnClosed;
+            RewardedVideo.Load(placement.id);
+        }
     }
     public static void Init(RewardPlacement placement) {
         if (placements.Contains(placement) || placement == null) return;
         placements.Add(placement);
     }
     public static void Show(RewardPlacement placement) {
-
+        AdController.OnAdState(AdStates.Show);
+        savedPlacement = placement;
+        if (AdController.IsConnecting() && RewardedVideo.IsLoaded(placement.id)) {
+            RewardedVideo.Show(placement.id);
+        } else {
+            AdController.OnAdState(AdStates.Failed);
+        }
     }
     public static void Request() {
         var list = placements;

@@ -1,7 +1,7 @@
 /*
  * Scene component that creates the dialogs and menus from their prefabs under its own transform
- * and keeps the open ones on one stack, the newest on top. The back key goes to the top active one.
- * A menu that disables the menus underneath hides them until it closes.
+ * and keeps the open ones on one stack, the newest on top and drawn last. The back key goes to the
+ * top active one. A menu that disables the menus underneath hides them until it closes.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -60,6 +60,7 @@ public class MenuManager : MonoBehaviour
     {
         stack.RemoveAll(other => other == null || other == item);
         stack.Add(item);
+        item.transform.SetAsLastSibling();
     }
     private void Release(MonoBehaviour item, bool isDestroy)
     {

@@ -48,6 +48,13 @@ public class PurchasingManager : MonoBehaviour, IStoreListener
     }
     private void Init()
     {
+        ConfigurationBuilder builder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
+        builder.AddProduct(removeAd, ProductType.NonConsumable);
+
+        for (int i = 0; i < products.Length; i++)
+            builder.AddProduct(products[i].productID, ProductType.Consumable);
+
+        UnityPurchasing.Initialize(this, builder);
     }
     private void OnReward(string id)
     {

@@ -189,6 +189,12 @@ namespace UnityEngine
         public Transform parent { get => parentT; set => SetParent(value, true); }
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
+        public void SetAsLastSibling()
+        {
+            if (parentT == null) return;
+            parentT.children.Remove(this);
+            parentT.children.Add(this);
+        }
 
         public Vector3 position
         {
