@@ -94,7 +94,7 @@ public static class GameScene
         MenuManager menus = Add<MenuManager>("MenuManager", canvas.transform);
         menus.prefabs = new MonoBehaviour[]
         {
-            Loading(), Main(), LevelGrid(), Ready(), GamePlay(), Pause(), Win(), Lose(), Revive(), Shop(), PlayerUnlock(),
+            Loading(), MainScreen(), LevelGrid(), Ready(), GamePlay(), Pause(), Win(), Lose(), Revive(), Shop(), PlayerUnlock(),
             Iap(), GetCoin(), Rate(), ComingSoon(), DebugReward(), DebugInters(), DebugMenu.Prefab(prefabs),
         };
         DebugPanel(canvas.transform, tutorials);
@@ -250,7 +250,7 @@ public static class GameScene
         return dialog;
     }
 
-    static UIMain Main()
+    static UIMain MainScreen()
     {
         UIMain dialog = Dialog<UIMain>(false);
         Transform panel = Panel(dialog);
@@ -345,7 +345,7 @@ public static class GameScene
         UIGamePlay dialog = Dialog<UIGamePlay>(false);
         Transform panel = Panel(dialog);
         dialog.panel = panel.gameObject;
-        dialog.txtStar = Label("Stars", panel);
+        dialog.txtStar = Label("StarCount", panel);
         Btn("BtnPause", panel, "暂停", null, typeof(BtnPause));
         Btn("BtnHook", panel, "抓", dialog.Hook);
         Btn("BtnRelease", panel, "放", dialog.None);
@@ -537,7 +537,11 @@ public static class GameScene
         DebugUnityAd unityAd = t.gameObject.AddComponent<DebugUnityAd>();
         Btn("BtnUnityDefault", t, "Unity default", unityAd.ShowDefaultAd);
         Btn("BtnUnityRewarded", t, "Unity rewarded", unityAd.ShowRewardedAd);
-        Btn("BtnDebugInters", t, "Inters dialog").onClick.AddListener(UIDebugInters.Show);
+        Btn("BtnDebugInters", t, "Inters dialog").onClick.AddListener(() =>
+        {
+            AdController.OnAdState(AdStates.Show);
+            UIDebugInters.Show();
+        });
         Btn("BtnRateDialog", t, "Rate dialog").onClick.AddListener(UIRate.Show);
         Btn("BtnComingSoon", t, "Coming soon").onClick.AddListener(UIComingSoon.Show);
         Btn("BtnMenu", t, "Menu").onClick.AddListener(DebugMenu.Show);

@@ -192,6 +192,8 @@ public class Host
             line = Name(t) + ": " + text.text;
         else if (image != null && image.fillAmount < 1f)
             line = Name(t) + ": " + Math.Round(image.fillAmount * 100) + "%";
+        else if (image != null && image.sprite != null && image.color.a > 0f)
+            line = Name(t) + ": " + image.sprite.name + (image.color.r == 1f && image.color.g == 1f && image.color.b == 1f ? "" : " (tinted)");
         else if (t.GetComponent<SpinController>() is SpinController spin)
             line = "Wheel: frame on slot " + (Enumerable.Range(0, spin.container.childCount).FirstOrDefault(i => spin.container.GetChild(i).position == spin.slotBoder.position) + 1);
         if (line != null) s.Append(' ', depth * 2).AppendLine(line);

@@ -83,10 +83,11 @@ public class MenuManager : MonoBehaviour
     }
     public void OpenMenu(Menu menu)
     {
-        if (menu.DisableMenusUnderneath)
-            ShowMenusUnder(stack.Count, false);
-
         Push(menu);
+
+        if (menu.DisableMenusUnderneath)
+            ShowMenusUnder(stack.Count - 1, false);
+
         menu.OnMenuBecameVisible();
     }
     public void CloseMenu(Menu menu)

@@ -1,9 +1,11 @@
 /*
  * Test helper: every test starts the game afresh, as a new start of the app would: its own
- * preferences folder, an empty engine, and the statics that a new process would not carry over.
+ * preferences folder, an empty engine, and none of the statics that a new process would not carry.
  */
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -11,19 +13,63 @@ using Xunit;
 
 public static class Game
 {
-    /// <summary>Empties the engine and points the preferences at a new folder.</summary>
+    const BindingFlags Statics = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+
+    /// <summary>Points the preferences at a new folder, with no settings, and empties the engine.</summary>
     public static string Fresh()
     {
         string path = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", path);
         Environment.SetEnvironmentVariable("OFFLINE", null);
         Environment.SetEnvironmentVariable("HIDE_REWARD", null);
-        Engine.Reset();
+        NewProcess();
         return path;
+    }
+
+    /// <summary>Empties the engine and the statics, as the end of the app's process does.</summary>
+    static void NewProcess()
+    {
+        Engine.Reset();
+        foreach (Type type in new[] { typeof(GameState), typeof(PlayerMove), typeof(SpriteState), typeof(AdStates), typeof(bool) })
+            Set(typeof(Eventon<>).MakeGenericType(type), "EventStatic", null);
+        Set(typeof(AdController), "isEvent", false);
+        Set(typeof(AdmobController), "isRequest", false);
+        foreach (string field in new[] { "nativeAd", "headlineText", "bodyText", "adversiterText", "callToActionText", "iconTexture", "adChoicesLogoTexture" })
+            Set(typeof(AdmobNative), field, null);
+        AdmobNative.imagesTexture.Clear();
+        foreach (Type type in new[] { typeof(GoogleMobileAds.Api.RewardedVideo), typeof(GoogleMobileAds.Api.Interstitial) })
+            ((HashSet<string>)type.GetField("loaded", Statics).GetValue(null)).Clear();
+    }
+
+    static void Set(Type type, string field, object value) => type.GetField(field, Statics).SetValue(null, value);
+
+    /// <summary>A fresh start of the game: the example's scene, its first frame run.</summary>
+    public static Host Start()
+    {
+        Fresh();
+        return Restart();
+    }
+
+    /// <summary>The game started again on the same saved progress, as after closing the app.</summary>
+    public static Host Restart()
+    {
+        NewProcess();
+        GameScene.Build();
+        Engine.Frame();
+        return new Host();
     }
 
     public static void Frames(int count)
     {
         for (int i = 0; i < count; i++) Engine.Frame();
     }
+
+    /// <summary>Runs the commands, one a line, as a player types them.</summary>
+    public static void Play(this Host host, params string[] lines)
+    {
+        foreach (string line in lines) host.Run(line);
+    }
+
+    /// <summary>The text of the active object of that name.</summary>
+    public static string Text(string name, int k = 1) => Host.Find(name, k).GetComponent<UnityEngine.UI.Text>().text;
 }
