@@ -264,7 +264,7 @@ public static class GameScene
         bar.contentsGrid = Node("Grid", bar.transform).transform;
         bar.contentPrefab = StageCard();
         bar.contentNumber = 3;
-        bar.contentMargin = 600f;
+        bar.contentMargin = 820f;
         bar.uI.btnOlder = Btn("BtnLeft", bar.transform, "<");
         bar.uI.btnPrev = Btn("BtnRight", bar.transform, ">");
         dialog.snapRect = bar;

@@ -19,7 +19,7 @@ public class BtnPause : MonoBehaviour
     #endregion
 
     #region Methods
-    private void OnEnable()
+    private void Awake()
     {
         if (ThisButton == null)
         {

@@ -81,6 +81,7 @@ public class UIGamePlay : Dialog<UIGamePlay>
 		{
 			case GameState.None:  //trang thai khi bat dau game
 				panel.SetActive(true);
+				DisplayStar();
 				break;
 			case GameState.Revive:
 				panel.SetActive(true);

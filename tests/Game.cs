@@ -5,6 +5,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -32,6 +33,10 @@ public static class Game
         Engine.Reset();
         foreach (Type type in new[] { typeof(GameState), typeof(PlayerMove), typeof(SpriteState), typeof(AdStates), typeof(bool) })
             Set(typeof(Eventon<>).MakeGenericType(type), "EventStatic", null);
+        foreach (Type type in typeof(Dialog).Assembly.GetTypes().Concat(typeof(GameScene).Assembly.GetTypes()))
+            if (!type.IsAbstract && (typeof(Dialog).IsAssignableFrom(type) || typeof(Menu).IsAssignableFrom(type)))
+                (typeof(Dialog).IsAssignableFrom(type) ? typeof(Dialog<>) : typeof(Menu<>)).MakeGenericType(type)
+                    .GetProperty("Instance").GetSetMethod(true).Invoke(null, new object[] { null });
         Set(typeof(AdController), "isEvent", false);
         Set(typeof(AdmobController), "isRequest", false);
         foreach (string field in new[] { "nativeAd", "headlineText", "bodyText", "adversiterText", "callToActionText", "iconTexture", "adChoicesLogoTexture" })

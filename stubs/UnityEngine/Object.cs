@@ -333,7 +333,11 @@ namespace UnityEngine
                 foreach (Component c in t.gameObject.components.ToArray())
                 {
                     if (now && t.gameObject.activeInHierarchy) Activate(c);
-                    else if (!now) Deactivate(c);
+                    else if (!now)
+                    {
+                        Deactivate(c);
+                        Engine.coroutines.RemoveAll(co => co.owner == c);
+                    }
                 }
         }
 
