@@ -12,21 +12,8 @@ using Xunit;
 public class AdTests
 {
     /// <summary>Runs the commands and returns the lines logged meanwhile.</summary>
-    private static string[] Logged(Host host, params string[] lines)
-    {
-        TextWriter console = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try
-        {
-            host.Play(lines);
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        return log.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries).Select(l => l.TrimEnd('\r')).ToArray();
-    }
+    private static string[] Logged(Host host, params string[] lines) =>
+        host.Logged(lines).Split('\n', StringSplitOptions.RemoveEmptyEntries).Select(l => l.TrimEnd('\r')).ToArray();
 
     /// <summary>Tutorial done on the first ready screen, then play, pause and restart: the ready screen opens again.</summary>
     private static readonly string[] ReadyAfterTutorial = { "wait 2", "click BtnTutorialDone", "click BtnReady", "click BtnPause", "click BtnRestart" };

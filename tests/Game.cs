@@ -64,6 +64,34 @@ public static class Game
         return new Host();
     }
 
+    /// <summary>A fresh start with the tutorial marked done during the loading: it opens on the main screen.</summary>
+    public static Host MainScreen()
+    {
+        Host host = Start();
+        host.Play("click BtnTutorialDone", "wait 2");
+        return host;
+    }
+
+    /// <summary>What the action logged.</summary>
+    public static string Log(Action action)
+    {
+        TextWriter console = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return log.ToString();
+    }
+
+    /// <summary>Runs the commands and returns what they logged.</summary>
+    public static string Logged(this Host host, params string[] lines) => Log(() => host.Play(lines));
+
     public static void Frames(int count)
     {
         for (int i = 0; i < count; i++) Engine.Frame();

@@ -5,7 +5,6 @@
  * they rest on: locked stages and levels ignore taps, and the revive screen hands on to the lose screen.
  */
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,23 +12,6 @@ using Xunit;
 
 public class PlayTests
 {
-    /// <summary>Runs the commands and returns what they logged.</summary>
-    private static string Capture(Host host, params string[] lines)
-    {
-        TextWriter old = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try
-        {
-            host.Play(lines);
-        }
-        finally
-        {
-            Console.SetOut(old);
-        }
-        return log.ToString();
-    }
-
     /// <summary>The stars of a row as the player sees them: ★ on, ☆ off, nothing when hidden.</summary>
     private static string Stars(GameObject owner)
     {
@@ -44,14 +26,6 @@ public class PlayTests
     private static GameObject Player => Host.Find("Stickman");
 
     private static SpriteState State(GameObject stickman) => stickman.GetComponent<StickmanRenderer>().GetState();
-
-    /// <summary>A fresh start with the tutorial marked done during the loading: it opens on the main screen.</summary>
-    private static Host MainScreen()
-    {
-        Host host = Game.Start();
-        host.Play("click BtnTutorialDone", "wait 2");
-        return host;
-    }
 
     [Fact]
     public void LaunchFillsLoadingBarThenOpensFirstLevelOrMainScreen()
@@ -73,7 +47,7 @@ public class PlayTests
     [Fact]
     public void MainScreenCarouselShowsStagesAndOpensOnlyUnlockedStage()
     {
-        Host host = MainScreen();
+        Host host = Game.MainScreen();
         Assert.Equal("1 / 3", Game.Text("Page"));
         Assert.Equal(new[] { "草原", "雪山", "敬请期待" }, new[] { 1, 2, 3 }.Select(k => Game.Text("StageName", k)));
         Assert.Equal(new[] { "关卡 1 - 3", "关卡 4 - 5" }, new[] { 1, 2 }.Select(k => Game.Text("LevelRange", k)));
@@ -173,7 +147,7 @@ public class PlayTests
         Assert.NotEqual(turned, rotator.rotation);
         Assert.Equal((Host.Find("PointA").transform.position.x, Host.Find("PointB").transform.position.x), (low, high));
 
-        string log = Capture(host, "touch Stickman Bird");
+        string log = host.Logged("touch Stickman Bird");
         Assert.Equal("animCollision", Host.Find("Bird").GetComponent<Animator>().state);
         Assert.Equal(Host.Find("Bird").transform.position, Host.Find("FxDie").transform.position);
         Assert.Contains("[sound] sfxDie", log);
@@ -185,7 +159,7 @@ public class PlayTests
         Host host = Game.Start();
         host.Play("wait 2", "click BtnTutorialDone", "click BtnReady", "touch Stickman Star1");
         Player.GetComponent<Rigidbody2D>().velocity = new Vector2(300f, 0f);
-        string log = Capture(host, "touch Stickman WinFlag", "frames 10");
+        string log = host.Logged("touch Stickman WinFlag", "frames 10");
         Assert.Contains("[sound] sfxYeehaa", log);
         Assert.True(Player.transform.position.x > 0f);
         Assert.False(Open<UIWin>());
@@ -193,7 +167,7 @@ public class PlayTests
         host.Play("wait 2.3");
         Assert.Equal("★★☆", Stars(Host.Find("UIWin").transform.GetChild(0).gameObject));
         Assert.Equal(60, Inventory.Instance.GetCoin());
-        log = Capture(host, "click BtnNext", "wait 1");
+        log = host.Logged("click BtnNext", "wait 1");
         Assert.Contains("[activity] showNextAd", log);
         Assert.Equal("关卡 2", Game.Text("Level"));
 
@@ -210,7 +184,7 @@ public class PlayTests
         host.Play("wait 2", "click BtnTutorialDone");
         for (int win = 1; win <= 3; win++)
         {
-            string log = Capture(host, "click BtnReady", "touch Stickman WinFlag", "wait 2.4", "click BtnNext", "wait 1");
+            string log = host.Logged("click BtnReady", "touch Stickman WinFlag", "wait 2.4", "click BtnNext", "wait 1");
             Assert.Equal(win == 3, log.Contains("[admob] interstitial"));
         }
         Assert.Equal(("雪山", "关卡 1"), (Game.Text("StageName"), Game.Text("Level")));
@@ -227,7 +201,7 @@ public class PlayTests
         Host host = Game.Start();
         host.Play("wait 2", "click BtnTutorialDone", "click BtnReady", "touch Stickman Star1");
         Player.transform.position = new Vector3(500f, -3000f, 0f);
-        string log = Capture(host, "touch Stickman DeathZone");
+        string log = host.Logged("touch Stickman DeathZone");
         Assert.Equal(SpriteState.Die, State(Player));
         Assert.Equal("animShake", Host.Find("MainCamera").GetComponent<Animator>().state);
         Assert.True(Host.Find("FxDie").activeSelf);
@@ -235,7 +209,7 @@ public class PlayTests
 
         host.Play("wait 2.4");
         Assert.Equal("★★☆", Stars(Host.Find("UILose").transform.GetChild(0).gameObject));
-        log = Capture(host, "click BtnReplay", "wait 0.5");
+        log = host.Logged("click BtnReplay", "wait 0.5");
         Assert.Contains("[activity] showReplayAd", log);
         Assert.False(Open<UILose>());
         Assert.Equal("关卡 1", Game.Text("Level"));
@@ -287,7 +261,7 @@ public class PlayTests
     [Fact]
     public void BackKeyClosesLevelGridButNotMainScreen()
     {
-        Host host = MainScreen();
+        Host host = Game.MainScreen();
         host.Play("click StageCard", "key Escape", "frames 1");
         Assert.False(Open<UILevel>());
         host.Play("key Escape", "frames 1");

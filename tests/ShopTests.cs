@@ -4,7 +4,6 @@
  * the saved progress with its wipe (18); then buying without coins and the hidden rewarded entries.
  */
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -14,32 +13,6 @@ using Xunit;
 
 public class ShopTests
 {
-    /// <summary>A fresh start with the tutorial marked done, on the main screen.</summary>
-    private static Host OnMain()
-    {
-        Host host = Game.Start();
-        host.Play("click BtnTutorialDone", "wait 2");
-        Assert.NotNull(Dialog<UIMain>.Instance);
-        return host;
-    }
-
-    /// <summary>The lines logged while the action runs.</summary>
-    private static string Log(Action action)
-    {
-        TextWriter old = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetOut(old);
-        }
-        return log.ToString();
-    }
-
     private static ItemPlayer Item(int k) => Host.Find("ItemPlayer", k).GetComponent<ItemPlayer>();
 
     private static string Icon(string button) => Host.Find(button).GetComponent<Button>().image.sprite.name;
@@ -49,7 +22,7 @@ public class ShopTests
     [Fact]
     public void ShopListsSkinsAndBuyingOrSelectingEquips()
     {
-        Host host = OnMain();
+        Host host = Game.MainScreen();
         Inventory.Instance.Collect(100);
         host.Play("click BtnShop");
 
@@ -77,8 +50,8 @@ public class ShopTests
     [Fact]
     public void VideoSkinUnlocksAfterVideoAndNextLevelPlayerWearsIt()
     {
-        Host host = OnMain();
-        string log = Log(() => host.Play("click BtnShop", "click BtnVideo"));
+        Host host = Game.MainScreen();
+        string log = host.Logged("click BtnShop", "click BtnVideo");
         Assert.Contains("[activity] showRewardAd 2", log);
         Assert.False(PlayersManager.Instance.IsUnlocked(2));
 
@@ -95,12 +68,12 @@ public class ShopTests
     [Fact]
     public void CoinPackPlaysRewardVideoAndCreditsThousand()
     {
-        Host host = OnMain();
+        Host host = Game.MainScreen();
         host.Play("click BtnIAP");
         Assert.Equal(new[] { "+1000", "+2500", "+6000" }, Enumerable.Range(1, 3).Select(k => Game.Text("Value", k)));
         Assert.Equal("观看视频获取", Game.Text("Price", 3));
 
-        string log = Log(() => host.Play("click BtnGet 3"));
+        string log = host.Logged("click BtnGet 3");
         Assert.Contains("[activity] showRewardAd 4", log);
         host.Play("frames 1");
         Assert.Equal(1000, Inventory.Instance.GetCoin());
@@ -110,16 +83,16 @@ public class ShopTests
     [Fact]
     public void FreeCoinsCreditAfterAdmobVideoAndX2CreditsDouble()
     {
-        Host host = OnMain();
+        Host host = Game.MainScreen();
         string reward = Game.Text("Reward");
-        string log = Log(() => host.Play("click BtnFreeCoin", "wait 0.2"));
+        string log = host.Logged("click BtnFreeCoin", "wait 0.2");
         Assert.Contains("[admob] rewarded video", log);
         Assert.Equal(reward, Game.Text("Reward"));
         int n = int.Parse(reward.TrimStart('+'));
         Assert.InRange(n, 50, 150);
         Assert.Equal(n, Inventory.Instance.GetCoin());
 
-        log = Log(() => host.Play("click BtnClose", "frames 1"));
+        log = host.Logged("click BtnClose", "frames 1");
         Assert.Contains("[activity] showInterAd", log);
         Assert.Null(Dialog<UIGetCoin>.Instance);
 
@@ -131,8 +104,8 @@ public class ShopTests
     [Fact]
     public void WheelStepsToRewardCreditsItAndKeepsFramePlace()
     {
-        Host host = OnMain();
-        string log = Log(() => host.Play("click BtnSpin", "wait 8"));
+        Host host = Game.MainScreen();
+        string log = host.Logged("click BtnSpin", "wait 8");
         Assert.Contains("[activity] showRewardAd 1", log);
         Assert.True(log.Split('\n').Count(line => line.StartsWith("[sound] sfxDing")) >= 12);
 
@@ -149,13 +122,13 @@ public class ShopTests
     [Fact]
     public void RemoveAdsIsRefusedByStoreThenPaidPurchaseSkipsAds()
     {
-        Host host = OnMain();
+        Host host = Game.MainScreen();
         FieldInfo banner = typeof(AdmobBanner).GetField("savedPlacement", BindingFlags.Static | BindingFlags.NonPublic);
-        Assert.Contains("[store] remove_ads refused: unpaid", Log(() => host.Play("click BtnRemoveAd")));
+        Assert.Contains("[store] remove_ads refused: unpaid", host.Logged("click BtnRemoveAd"));
         Assert.Equal("None", PurchasingManager.Instance.GetAdStatus());
         AdmobBanner.Show(AdmobController.bannerSample);
         Assert.Same(AdmobController.bannerSample, banner.GetValue(null));
-        Assert.Contains("[admob] interstitial", Log(() => AdmobInters.Show(AdmobController.intersSample)));
+        Assert.Contains("[admob] interstitial", Game.Log(() => AdmobInters.Show(AdmobController.intersSample)));
 
         Game.Restart().Play("wait 2");
         Assert.True(Host.Find("BtnRemoveAd").activeSelf);
@@ -166,7 +139,7 @@ public class ShopTests
         Assert.DoesNotContain("[BtnRemoveAd", Host.Show());
         AdmobBanner.Show(AdmobController.bannerSample);
         Assert.NotSame(AdmobController.bannerSample, banner.GetValue(null));
-        Assert.DoesNotContain("[admob] interstitial", Log(() => AdmobInters.Show(AdmobController.intersSample)));
+        Assert.DoesNotContain("[admob] interstitial", Game.Log(() => AdmobInters.Show(AdmobController.intersSample)));
 
         PurchasingManager.Instance.ProcessPurchase(Paid("coins_medium"));
         Assert.Equal(2500, Inventory.Instance.GetCoin());
@@ -176,19 +149,19 @@ public class ShopTests
     [Fact]
     public void SoundButtonMutesAndUnmutesAndChoiceIsKept()
     {
-        Host host = OnMain();
+        Host host = Game.MainScreen();
         Assert.Equal("SoundOn", Icon("BtnSound"));
         host.Play("click BtnSound");
         Assert.True(AudiosManager.Instance.background.mute && AudiosManager.Instance.effect.mute);
         Assert.Equal("SoundOff", Icon("BtnSound"));
-        Assert.DoesNotContain("[sound]", Log(() => host.Play("click BtnShop", "wait 0.5")));
+        Assert.DoesNotContain("[sound]", host.Logged("click BtnShop", "wait 0.5"));
 
         host = Game.Restart();
         host.Play("wait 2");
         Assert.True(AudiosManager.Instance.background.mute && AudiosManager.Instance.effect.mute);
         Assert.Equal("SoundOff", Icon("BtnSound"));
 
-        string log = Log(() => host.Play("click BtnSound", "click BtnShop"));
+        string log = host.Logged("click BtnSound", "click BtnShop");
         Assert.False(AudiosManager.Instance.background.mute || AudiosManager.Instance.effect.mute);
         Assert.Equal("SoundOn", Icon("BtnSound"));
         Assert.Contains("[sound] sfxClick", log);
@@ -197,13 +170,13 @@ public class ShopTests
     [Fact]
     public void RateOpensStoreAddressAndPrivacyAsksActivity()
     {
-        Host host = OnMain();
+        Host host = Game.MainScreen();
         string url = "[open] market://details?id=" + Application.identifier;
-        string log = Log(() => host.Play("click BtnRate", "click BtnPrivacy"));
+        string log = host.Logged("click BtnRate", "click BtnPrivacy");
         Assert.Contains(url, log);
         Assert.Contains("[activity] showPrivacy", log);
 
-        log = Log(() => host.Play("click BtnRateDialog", "click BtnRateNow", "wait 0.4"));
+        log = host.Logged("click BtnRateDialog", "click BtnRateNow", "wait 0.4");
         Assert.Contains(url, log);
         Assert.Null(Dialog<UIRate>.Instance);
     }
@@ -211,7 +184,7 @@ public class ShopTests
     [Fact]
     public void ProgressSurvivesRestartAndDeleteKeyWipesIt()
     {
-        Host host = OnMain();
+        Host host = Game.MainScreen();
         host.Play("click BtnSound", "click BtnShop", "click BtnVideo", "frames 1", "click BtnClose", "click BtnBack", "wait 0.4",
             "click StageCard", "wait 0.4", "click BtnLevel", "click BtnReady", "touch Stickman WinFlag", "wait 3", "click BtnNext", "wait 0.5");
         Assert.Equal(60, Inventory.Instance.GetCoin());
@@ -239,7 +212,7 @@ public class ShopTests
     [Fact]
     public void BuyingCoinSkinWithTooFewCoinsDoesNothing()
     {
-        Host host = OnMain();
+        Host host = Game.MainScreen();
         Inventory.Instance.Collect(99);
         host.Play("click BtnShop", "click BtnBuy");
         Assert.Equal(99, Inventory.Instance.GetCoin());
@@ -252,7 +225,7 @@ public class ShopTests
     [Fact]
     public void HiddenRewardsHideEntriesAndX2()
     {
-        Host host = OnMain();
+        Host host = Game.MainScreen();
         Environment.SetEnvironmentVariable("HIDE_REWARD", "1");
         host.Play("click BtnFreeCoin", "wait 0.2");
         Assert.NotNull(Dialog<UIGetCoin>.Instance);
