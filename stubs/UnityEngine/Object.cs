@@ -50,28 +50,18 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        [SerializeField] internal bool m_Active = true;
+        internal bool m_Active = true;
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
-        public GameObject(string name)
-        {
-            this.name = name;
-            var t = new Transform();
-            t.gameObject = this;
-            components.Add(t);
-            Engine.roots.Add(this);
-        }
+        public GameObject(string name) : this(name, null, true) { }
         internal GameObject(string name, Transform parent, bool active)
         {
             this.name = name;
             m_Active = active;
-            var t = new Transform();
-            t.gameObject = this;
-            components.Add(t);
+            components.Add(new Transform { gameObject = this, parentT = parent });
             if (parent == null) Engine.roots.Add(this);
-            else { t.parentT = parent; parent.children.Add(t); }
+            else parent.children.Add(transform);
         }
 
         public Transform transform => (Transform)components[0];
@@ -110,9 +100,7 @@ namespace UnityEngine
             return null;
         }
 
-        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             bool received = false;
             foreach (Component c in components.ToArray())
@@ -126,16 +114,12 @@ namespace UnityEngine
 
     public class Component : Object
     {
-        internal GameObject gameObjectRef;
-        public GameObject gameObject { get => gameObjectRef; internal set => gameObjectRef = value; }
+        public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-        public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
         public override string ToString() => name + " (" + GetType().Name + ")";
     }
 

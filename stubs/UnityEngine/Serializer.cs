@@ -40,7 +40,6 @@ namespace UnityEngine
         {
             var go = new GameObject(isRoot ? source.name + "(Clone)" : source.name, parent, source.m_Active);
             go.tag = source.tag;
-            go.layer = source.layer;
             map[source] = go;
             map[source.transform] = go.transform;
             go.transform.localPosition = source.transform.localPosition;
