@@ -92,11 +92,6 @@ public static class Game
     /// <summary>Runs the commands and returns what they logged.</summary>
     public static string Logged(this Host host, params string[] lines) => Log(() => host.Play(lines));
 
-    public static void Frames(int count)
-    {
-        for (int i = 0; i < count; i++) Engine.Frame();
-    }
-
     /// <summary>Runs the commands, one a line, as a player types them.</summary>
     public static void Play(this Host host, params string[] lines)
     {

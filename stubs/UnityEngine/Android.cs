@@ -57,9 +57,8 @@ namespace UnityEngine
         /// <summary>UnitySendMessage: delivered on the next frame to the active objects that have the method.</summary>
         static void SendMessage(string methodName, object value) => Engine.Post(() =>
         {
-            foreach (GameObject root in Engine.roots.ToArray())
-                foreach (Transform t in root.transform.Walk())
-                    if (t.gameObject.activeInHierarchy) t.gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
+            foreach (Transform t in Engine.Scene())
+                if (t.gameObject.activeInHierarchy) t.gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
         });
     }
 }

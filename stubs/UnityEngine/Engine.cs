@@ -73,7 +73,7 @@ namespace UnityEngine
             }
             foreach (Coroutine co in coroutines.ToArray())
             {
-                if (co.owner.destroyed || !co.owner.gameObject.activeInHierarchy) coroutines.Remove(co);
+                if (co.owner.destroyed) coroutines.Remove(co);
                 else if (co.IsDue()) co.Step();
             }
 
@@ -104,8 +104,10 @@ namespace UnityEngine
 
         internal static bool IsDown(KeyCode key) => down.Contains(key);
 
-        static IEnumerable<MonoBehaviour> Live() =>
-            roots.ToArray().SelectMany(r => r.transform.Walk()).SelectMany(t => t.gameObject.components).OfType<MonoBehaviour>();
+        /// <summary>Every transform in the scene, depth first, in child order.</summary>
+        internal static IEnumerable<Transform> Scene() => roots.ToArray().SelectMany(r => r.transform.Walk());
+
+        static IEnumerable<MonoBehaviour> Live() => Scene().SelectMany(t => t.gameObject.components).OfType<MonoBehaviour>();
 
         internal static void Guard(Action action)
         {

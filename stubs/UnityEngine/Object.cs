@@ -38,11 +38,10 @@ namespace UnityEngine
         /// <summary>A component of type T on an active object, in scene order.</summary>
         public static T FindObjectOfType<T>() where T : Object
         {
-            foreach (GameObject root in Engine.roots.ToArray())
-                foreach (Transform t in root.transform.Walk())
-                    if (t.gameObject.activeInHierarchy)
-                        foreach (Component c in t.gameObject.components)
-                            if (c is T found && !c.destroyed) return found;
+            foreach (Transform t in Engine.Scene())
+                if (t.gameObject.activeInHierarchy)
+                    foreach (Component c in t.gameObject.components)
+                        if (c is T found && !c.destroyed) return found;
             return null;
         }
     }
@@ -94,9 +93,8 @@ namespace UnityEngine
 
         public static GameObject FindGameObjectWithTag(string tag)
         {
-            foreach (GameObject root in Engine.roots.ToArray())
-                foreach (Transform t in root.transform.Walk())
-                    if (t.gameObject.tag == tag && t.gameObject.activeInHierarchy) return t.gameObject;
+            foreach (Transform t in Engine.Scene())
+                if (t.gameObject.tag == tag && t.gameObject.activeInHierarchy) return t.gameObject;
             return null;
         }
 

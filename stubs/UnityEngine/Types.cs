@@ -175,10 +175,12 @@ namespace UnityEngine
 
         internal static void Unload() => prefs = null;
 
+        static void Save() => System.IO.File.WriteAllText(File, JsonSerializer.Serialize(Prefs));
+
         static void Set(string key, object value)
         {
             Prefs[key] = JsonSerializer.SerializeToElement(value);
-            System.IO.File.WriteAllText(File, JsonSerializer.Serialize(Prefs));
+            Save();
         }
 
         public static bool HasKey(string key) => Prefs.ContainsKey(key);
@@ -191,13 +193,13 @@ namespace UnityEngine
 
         public static void DeleteKey(string key)
         {
-            if (Prefs.Remove(key)) System.IO.File.WriteAllText(File, JsonSerializer.Serialize(Prefs));
+            if (Prefs.Remove(key)) Save();
         }
 
         public static void DeleteAll()
         {
             Prefs.Clear();
-            System.IO.File.WriteAllText(File, "{}");
+            Save();
         }
     }
 
