@@ -3,11 +3,12 @@
  * later be shown or hidden. Every public call except Init and Request does nothing while offline.
  */
 using UnityEngine;
+using GoogleMobileAds.Api;
 using System.Collections.Generic;
 
 [System.Serializable]
 public class BannerPlacement {
-
+    public string id;
 }
 
 public static class AdmobBanner {
@@ -15,7 +16,7 @@ public static class AdmobBanner {
     static BannerPlacement savedPlacement;
     static void OnRequest(BannerPlacement placement) {
         if (AdController.IsConnecting()) {
-
+            if (!Banner.IsLoaded(placement.id)) Banner.Load(placement.id);
         }
     }
     public static void Init(BannerPlacement placement) {
@@ -29,9 +30,12 @@ public static class AdmobBanner {
         if (placement == null) return; if (PurchasingManager.Instance == null) return;
         if (PurchasingManager.Instance.GetAdStatus().Equals("Removed")) return;
         savedPlacement = placement;
+        OnRequest(savedPlacement);
+        Banner.Show(placement.id);
     }
     public static void Hide(BannerPlacement placement) {
         if (!AdController.IsConnecting()) return;
+        Banner.Hide(placement.id);
     }
     public static void Request() {
         var list = placements;

@@ -37,8 +37,9 @@ public class AdmobController : MonoBehaviour {
     /// </summary>
     static bool isRequest;
     static void Init(string idParam) {
-        // Only rewarded placements are requested here.
+        // Rewarded and native placements are requested here.
         AdmobReward.Request();
+        AdmobNative.Request();
     }
     void Request() {
         if (isRequest) {
@@ -53,7 +54,7 @@ public class AdmobController : MonoBehaviour {
     void OnConfig() {
         // Each enable makes new placement objects. Registration compares by reference, so enabling
         // again adds them beside the earlier ones.
-        AdmobBanner.Init(bannerSample = new BannerPlacement());
+        AdmobBanner.Init(bannerSample = new BannerPlacement() { id = bannerSampleID });
         {
             var i = new IntersPlacement() { id = intersSampleID };
             intersSample = i;

@@ -84,14 +84,15 @@ public class LevelsManager : Singleton<LevelsManager>
         {
             levelSelecting = 0;
             stageSelecting++;
-            data.levelAtStage = levelSelecting;
-            data.stageUnlocked = stageSelecting;
 
             if (stageSelecting >= stages.Count)
             {
                 stageSelecting = stages.Count - 1;
                 levelSelecting = stages[stages.Count - 1].levels.Count - 1;
             }
+
+            data.levelAtStage = levelSelecting;
+            data.stageUnlocked = stageSelecting;
         }
         else
         {

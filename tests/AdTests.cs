@@ -63,6 +63,8 @@ public class AdTests
 
         host.Play("wait 0.2");
         Assert.Equal("NativeBanner(Clone)", readyRoot.GetChild(0).name);
+        AdNativeLayout first = readyRoot.GetChild(0).GetComponent<AdNativeLayout>();
+        Assert.Equal(("Placeholder headline", "Placeholder body text", "Placeholder advertiser"), (first.txtHeadLine.text, first.txtBodyText.text, first.txtAdversiterText.text));
 
         // Closing the ready screen's layout requests the ad that the lose screen's layout shows.
         host.Play("click BtnReady", "touch Stickman DeathZone", "wait 3");
@@ -147,7 +149,7 @@ public class AdTests
     }
 
     [Fact]
-    public void OfflineRewardsFailAndNoNativeLayoutSpawns()
+    public void OfflineRewardsFailCoinPacksCreditNothingAndNoNativeLayoutSpawns()
     {
         Game.Fresh();
         Environment.SetEnvironmentVariable("OFFLINE", "1");
@@ -163,5 +165,8 @@ public class AdTests
         Assert.True(string.IsNullOrEmpty(Game.Text("Result")));
         host.Play("wait 0.2");
         Assert.Equal("OnFailed!", Game.Text("Result"));
+
+        host.Play("click BtnPause", "click BtnHome", "wait 1", "click BtnIAP", "click BtnGet 3", "wait 0.2");
+        Assert.Equal(0, Inventory.Instance.GetCoin());
     }
 }

@@ -107,7 +107,7 @@ public class RulesTests
     }
 
     [Fact]
-    public void NextLevelAfterStageLastLevelUnlocksAndSavesNextStage()
+    public void NextLevelAfterStageLastLevelUnlocksAndSavesNextStageAndStopsAtTheLastLevel()
     {
         Game.Fresh();
         GameObject holder = new GameObject("prefabs");
@@ -119,7 +119,7 @@ public class RulesTests
         levels.stages = new List<Stage>
         {
             new Stage { levels = new List<LevelController> { prefab, prefab } },
-            new Stage { levels = new List<LevelController> { prefab } },
+            new Stage { levels = new List<LevelController> { prefab, prefab } },
         };
 
         levels.NextLevel();
@@ -129,10 +129,14 @@ public class RulesTests
         Assert.Equal(1, levels.GetStageUnlocked());
         Assert.Equal(0, levels.GetLevelAtStage());
 
+        // Past the last level of the last stage, play and the kept progress stay on that level.
+        levels.NextLevel();
+        levels.NextLevel();
+        Assert.Equal((1, 1), (levels.GetStageSelecting(), levels.GetLevelSelecting()));
+
         Engine.Reset();
         levels = new GameObject("levels").AddComponent<LevelsManager>();
-        Assert.Equal(1, levels.GetStageUnlocked());
-        Assert.Equal(0, levels.GetLevelAtStage());
+        Assert.Equal((1, 1), (levels.GetStageUnlocked(), levels.GetLevelAtStage()));
     }
 
     [Fact]

@@ -5,7 +5,6 @@
  */
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
@@ -66,10 +65,11 @@ public class ShopTests
     }
 
     [Fact]
-    public void CoinPackPlaysRewardVideoAndCreditsThousand()
+    public void CoinPackPlaysRewardVideoAndCreditsThousandUnderTheBanner()
     {
         Host host = Game.MainScreen();
-        host.Play("click BtnIAP");
+        string banner = "[admob] banner " + AdmobController.bannerSample.id;
+        Assert.Contains(banner + " shown", host.Logged("click BtnIAP"));
         Assert.Equal(new[] { "+1000", "+2500", "+6000" }, Enumerable.Range(1, 3).Select(k => Game.Text("Value", k)));
         Assert.Equal("观看视频获取", Game.Text("Price", 3));
 
@@ -78,6 +78,8 @@ public class ShopTests
         host.Play("frames 1");
         Assert.Equal(1000, Inventory.Instance.GetCoin());
         Assert.Equal("1000", Game.Text("Coins"));
+        Assert.Contains(banner + " hidden", host.Logged("click BtnClose", "wait 0.5"));
+        Assert.Null(Dialog<UIIAP>.Instance);
     }
 
     [Fact]
@@ -123,11 +125,8 @@ public class ShopTests
     public void RemoveAdsIsRefusedByStoreThenPaidPurchaseSkipsAds()
     {
         Host host = Game.MainScreen();
-        FieldInfo banner = typeof(AdmobBanner).GetField("savedPlacement", BindingFlags.Static | BindingFlags.NonPublic);
         Assert.Contains("[store] remove_ads refused: unpaid", host.Logged("click BtnRemoveAd"));
         Assert.Equal("None", PurchasingManager.Instance.GetAdStatus());
-        AdmobBanner.Show(AdmobController.bannerSample);
-        Assert.Same(AdmobController.bannerSample, banner.GetValue(null));
         Assert.Contains("[admob] interstitial", Game.Log(() => AdmobInters.Show(AdmobController.intersSample)));
 
         Game.Restart().Play("wait 2");
@@ -137,8 +136,7 @@ public class ShopTests
 
         Game.Restart().Play("wait 2");
         Assert.DoesNotContain("[BtnRemoveAd", Host.Show());
-        AdmobBanner.Show(AdmobController.bannerSample);
-        Assert.NotSame(AdmobController.bannerSample, banner.GetValue(null));
+        Assert.DoesNotContain("[admob] banner", host.Logged("click BtnIAP"));
         Assert.DoesNotContain("[admob] interstitial", Game.Log(() => AdmobInters.Show(AdmobController.intersSample)));
 
         PurchasingManager.Instance.ProcessPurchase(Paid("coins_medium"));

@@ -1,6 +1,6 @@
 /*
- * Stand-in for the Unity Ads service: after Initialize every placement is ready, and a show is
- * logged and reports ShowResult.Finished to the options' result callback.
+ * Stand-in for the Unity Ads service: after Initialize every placement is ready while online, and
+ * a show is logged and reports ShowResult.Finished to the options' result callback.
  */
 using System;
 
@@ -19,8 +19,8 @@ namespace UnityEngine.Advertisements
         public static bool isInitialized { get; private set; }
 
         public static void Initialize(string gameId, bool testMode) => isInitialized = true;
-        public static bool IsReady() => isInitialized;
-        public static bool IsReady(string placementId) => isInitialized;
+        public static bool IsReady() => IsReady("defaultVideo");
+        public static bool IsReady(string placementId) => isInitialized && Application.internetReachability != NetworkReachability.NotReachable;
         public static void Show() => Show("defaultVideo", null);
 
         public static void Show(string placementId, ShowOptions options)

@@ -2,8 +2,9 @@
  * Stand-in for the Android bridge and the publisher's activity behind it. The activity answers
  * isHideReward and isSkip with the setting HIDE_REWARD (0 when unset); showRewardAd(id) plays the
  * video and reports it watched by sending ShowRewardAdCallBack(id) into the scene on the next
- * frame, as the activity's UnitySendMessage does (the object that has the method answers);
- * showNextAd sends ShowNextAdCallBack the same way; the other ads and the privacy policy are logged.
+ * frame, as the activity's UnitySendMessage does (the object that has the method answers), and
+ * offline plays nothing and sends nothing; showNextAd sends ShowNextAdCallBack the same way; the
+ * other ads and the privacy policy are logged.
  */
 using System;
 
@@ -40,7 +41,7 @@ namespace UnityEngine
             Debug.Log("[activity] " + methodName + (args.Length > 0 ? " " + args[0] : ""));
             switch (methodName)
             {
-                case "showRewardAd": SendMessage("ShowRewardAdCallBack", args[0]); break;
+                case "showRewardAd": if (Application.internetReachability != NetworkReachability.NotReachable) SendMessage("ShowRewardAdCallBack", args[0]); break;
                 case "showNextAd": SendMessage("ShowNextAdCallBack", null); break;
                 case "showInterAd": case "showFullAd": case "showReplayAd": case "showPrivacy": break;
                 default: base.Call(methodName, args); break;

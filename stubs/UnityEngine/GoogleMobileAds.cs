@@ -4,7 +4,8 @@
  * interstitials stay loaded per placement id in static state, so they outlast a scene reset; a
  * shown ad is no longer loaded. A shown rewarded video is logged and reports OnRewarded, then
  * OnClosed; a shown interstitial is logged and reports OnClosed; both pass the placement id as
- * sender. A native load reports OnLoaded with a NativeAd of placeholder content as sender.
+ * sender. A banner stays loaded: a show of a loaded one and a hide are logged. A native load
+ * reports OnLoaded with a NativeAd of placeholder content as sender.
  */
 using System;
 using System.Collections.Generic;
@@ -44,6 +45,21 @@ namespace GoogleMobileAds.Api
             Debug.Log("[admob] interstitial " + placementId + " shown");
             OnClosed?.Invoke(placementId, EventArgs.Empty);
         }
+    }
+
+    public static class Banner
+    {
+        static readonly HashSet<string> loaded = new HashSet<string>();
+
+        public static void Load(string placementId) => loaded.Add(placementId);
+        public static bool IsLoaded(string placementId) => loaded.Contains(placementId);
+
+        public static void Show(string placementId)
+        {
+            if (loaded.Contains(placementId)) Debug.Log("[admob] banner " + placementId + " shown");
+        }
+
+        public static void Hide(string placementId) => Debug.Log("[admob] banner " + placementId + " hidden");
     }
 
     public static class NativeAdLoader
