@@ -117,8 +117,7 @@ public class Host
     static IEnumerable<Transform> Searched()
     {
         Transform menus = MenuManager.Instance == null ? null : MenuManager.Instance.transform;
-        IEnumerable<Transform> dialogs = Dialogs().SelectMany(Walk);
-        return dialogs.Concat(SceneManager.GetActiveScene().GetRootGameObjects().SelectMany(r => Walk(r.transform)).Where(t => t.parent != menus));
+        return Dialogs().SelectMany(d => Walk(d)).Concat(SceneManager.GetActiveScene().GetRootGameObjects().SelectMany(r => Walk(r.transform, menus)));
     }
 
     static IEnumerable<Transform> Dialogs()
@@ -129,11 +128,13 @@ public class Host
             if (menus.GetChild(i).gameObject.activeSelf) yield return menus.GetChild(i);
     }
 
-    static IEnumerable<Transform> Walk(Transform t)
+    /// <summary>The object and all below it, depth first, leaving out the skipped one and what is below it.</summary>
+    static IEnumerable<Transform> Walk(Transform t, Transform skip = null)
     {
+        if (t == skip) yield break;
         yield return t;
         for (int i = 0; i < t.childCount; i++)
-            foreach (Transform below in Walk(t.GetChild(i)))
+            foreach (Transform below in Walk(t.GetChild(i), skip))
                 yield return below;
     }
 

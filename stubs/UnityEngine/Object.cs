@@ -262,8 +262,6 @@ namespace UnityEngine
             return withArgument && found[1] != null ? found[1] : found[0];
         }
 
-        internal static bool Has(MonoBehaviour b, string name) => Find(b.GetType(), name, false) != null;
-
         /// <summary>Calls the method if the script has it; true when it has.</summary>
         internal static bool Call(MonoBehaviour b, string name, object argument = null)
         {
