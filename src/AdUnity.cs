@@ -2,7 +2,8 @@
  * Starts Unity Ads in test mode when the component is enabled and shows the "rewardedVideo"
  * placement, turning its outcome into AdController states. Show always reports Show first, then
  * reports Failed and stops if AdController says there is no connection or the placement is not
- * ready. Otherwise the shared ShowOptions sends the player's result back through OnResultHandle.
+ * ready. Otherwise the shared ShowOptions sends the player's result back through OnResultHandle,
+ * which reports it as Skipped, Finish or Failed.
  * Instance finds the scene's AdUnity on first use and keeps it.
  */
 using UnityEngine;
@@ -51,13 +52,14 @@ public class AdUnity : MonoBehaviour
 
     static void OnResultHandle(ShowResult result)
     {
-        // Only Skipped and Finished are forwarded; any other result reports no state from here.
         switch (result)
         {
             case ShowResult.Skipped:
                 AdController.OnAdState(AdStates.Skipped); break;
             case ShowResult.Finished:
                 AdController.OnAdState(AdStates.Finish); break;
+            case ShowResult.Failed:
+                AdController.OnAdState(AdStates.Failed); break;
         }
     }
 

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 [System.Serializable]
@@ -13,6 +14,7 @@ public class AudiosManager : MonoBehaviour
     private static AudiosManager mInstance;
     private AudiosData data;
     private string audiosKey = "AudiosManager";
+    private List<AudioKind> loops = new List<AudioKind>();
     public AudioSource background;
     public AudioSource effect;
 
@@ -87,6 +89,10 @@ public class AudiosManager : MonoBehaviour
     IEnumerator LoopPlay(AudioKind kind, AudioClip clip, float loopTime)
     {
         yield return new WaitForSecondsRealtime(loopTime);
+        if (!loops.Contains(kind))
+        {
+            yield break;
+        }
         switch (kind)
         {
             case AudioKind.Background:
@@ -132,6 +138,7 @@ public class AudiosManager : MonoBehaviour
                 {
                     return;
                 }
+                loops.Add(kind);
                 StartCoroutine(LoopPlay(AudioKind.Background, clip, clip.length));
                 break;
             case AudioKind.Effect:
@@ -144,6 +151,7 @@ public class AudiosManager : MonoBehaviour
                 {
                     return;
                 }
+                loops.Add(kind);
                 StartCoroutine(LoopPlay(AudioKind.Effect, clip, clip.length));
                 break;
             case AudioKind.All:
@@ -157,6 +165,7 @@ public class AudiosManager : MonoBehaviour
                 {
                     return;
                 }
+                loops.Add(kind);
                 StartCoroutine(LoopPlay(AudioKind.All, clip, clip.length));
                 break;
         }
@@ -168,6 +177,7 @@ public class AudiosManager : MonoBehaviour
     /// <param name="kind">種類</param>
     public void Stop(AudioKind kind)
     {
+        loops.RemoveAll(loop => loop == kind || kind == AudioKind.All);
         switch (kind)
         {
             case AudioKind.Background:

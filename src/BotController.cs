@@ -104,6 +104,9 @@ public class BotController : ToggleBehaviour
 		Renderer.OnChange(SpriteState.Reborn);
 		Body2DEffector.ChangeType(ThisBody, BodyType.Dynamic);
 		ThisCollider.enabled = true;
+		if (IsInvoking("Hook")||IsInvoking("Drop")||Singleton<PlayersManager>.Instance==null) { return; }
+		PlayersManager player = Singleton<PlayersManager>.Instance;
+		Invoke("Hook", player.botThink);
 	}
 
 	void Drop()

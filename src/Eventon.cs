@@ -11,10 +11,13 @@ public static class Eventon<T>
         add
         {
             EventStatic += value;
-            EventStatic += param =>
+            Delegate<T> once = null;
+            once = param =>
             {
                 EventStatic -= value;
+                EventStatic -= once;
             };
+            EventStatic += once;
         }
         remove
         {

@@ -74,6 +74,7 @@ public class FortunesManager : MonoBehaviour
             return;
         }
 
+        StopAllCoroutines();
         StartCoroutine(DecreaseSecond(1));
     }
 

@@ -91,12 +91,15 @@ public class LevelsManager : Singleton<LevelsManager>
                 levelSelecting = stages[stages.Count - 1].levels.Count - 1;
             }
 
-            data.levelAtStage = levelSelecting;
-            data.stageUnlocked = stageSelecting;
+            if (stageSelecting > data.stageUnlocked)
+            {
+                data.levelAtStage = levelSelecting;
+                data.stageUnlocked = stageSelecting;
+            }
         }
         else
         {
-            if (levelSelecting < data.levelAtStage)
+            if (stageSelecting < data.stageUnlocked || levelSelecting < data.levelAtStage)
                 return;
 
             data.levelAtStage = levelSelecting;

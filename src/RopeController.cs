@@ -104,7 +104,7 @@ public class RopeController : ToggleBehaviour
 
 	public void Hooking()
 	{
-		if (ThisBody==null||Singleton<PlayersManager>.Instance==null||Singleton<LevelController>.Instance==null) { return; }
+		if (ThisBody==null||Singleton<PlayersManager>.Instance==null||Singleton<LevelController>.Instance==null||Singleton<LevelController>.Instance.GetHooks().Count==0) { return; }
 		FindHook();
 		PlayersManager player = Singleton<PlayersManager>.Instance;
 		LevelController level = Singleton<LevelController>.Instance;
@@ -123,7 +123,7 @@ public class RopeController : ToggleBehaviour
 
 	public void Drop()
 	{
-		if (ThisBody==null||Singleton<PlayersManager>.Instance==null||Singleton<LevelController>.Instance==null) { return; }
+		if (ThisBody==null||Singleton<PlayersManager>.Instance==null||Singleton<LevelController>.Instance==null||Singleton<LevelController>.Instance.GetHooks().Count==0) { return; }
 		PlayersManager player = Singleton<PlayersManager>.Instance;
 		LevelController level = Singleton<LevelController>.Instance;
 		level.GetHooks()[hook].Disconnect(ThisBody);

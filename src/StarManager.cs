@@ -52,7 +52,15 @@ public class StarManager : Singleton<StarManager>
         if (!PlayerPrefs.HasKey(prefKey))
             return;
 
-        data = XmlPrefs.Load<StarData>(prefKey);
+        StarData saved = XmlPrefs.Load<StarData>(prefKey);
+
+        for (int i = 0; i < saved.stages.Count && i < data.stages.Count; i++)
+        {
+            for (int j = 0; j < saved.stages[i].levelStar.Count && j < data.stages[i].levelStar.Count; j++)
+            {
+                data.stages[i].levelStar[j] = saved.stages[i].levelStar[j];
+            }
+        }
     }
     private void Save()
     {

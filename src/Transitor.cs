@@ -74,9 +74,9 @@ public class Transitor : ToggleBehaviour
                 }
                 else
                 {
-                    Flip();
                     if (isLoop)
                     {
+                        Flip();
                         startState = TranState.BToA;
                     }
                 }
@@ -88,9 +88,9 @@ public class Transitor : ToggleBehaviour
                 }
                 else
                 {
-                    Flip();
                     if (isLoop)
                     {
+                        Flip();
                         startState = TranState.AToB;
                     }
                 }

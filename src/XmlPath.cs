@@ -29,14 +29,16 @@ public static class XmlPath
         //實際路徑
         if (File.Exists(GetPath() + fileName + ".xml"))
         {
-            FileStream r = new FileStream(GetPath() + fileName + ".xml", FileMode.Open);
-            object obj = xml.Deserialize(r);
-            r.Close();
+            object obj;
+            using (FileStream r = new FileStream(GetPath() + fileName + ".xml", FileMode.Open))
+            {
+                obj = xml.Deserialize(r);
+            }
             return (T)Convert.ChangeType(obj, typeof(T));
         }
 
         //編譯路徑
-        TextReader t = new StringReader(new TextAsset(GetPath() + fileName + ".xml").text);
+        TextReader t = new StringReader(Resources.Load<TextAsset>(fileName).text);
         object objs = xml.Deserialize(t);
         t.Close();
         return (T)Convert.ChangeType(objs, typeof(T));
@@ -51,8 +53,9 @@ public static class XmlPath
     {
         xml = new XmlSerializer(typeof(T));
 
-        FileStream w = new FileStream(GetPath() + fileName + ".xml", FileMode.Create);
-        xml.Serialize(w, obj);
-        w.Close();
+        using (FileStream w = new FileStream(GetPath() + fileName + ".xml", FileMode.Create))
+        {
+            xml.Serialize(w, obj);
+        }
     }
 }

@@ -7,6 +7,7 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using Xunit;
 
 public class AdTests
@@ -87,6 +88,12 @@ public class AdTests
         host.Play("wait 0.2");
         Assert.Equal("OnFinish!", Game.Text("Result"));
 
+        // Unity Ads reporting a failed show through the show options.
+        AdController.OnAdState(AdStates.Show);
+        AdUnity.optionsHandle.resultCallback(ShowResult.Failed);
+        host.Play("wait 0.2");
+        Assert.Equal("OnFailed!", Game.Text("Result"));
+
         host.Play("click BtnDebugInters");
         Assert.NotNull(Dialog<UIDebugInters>.Instance);
         host.Play("click BtnClose", "wait 0.2");
@@ -132,6 +139,8 @@ public class AdTests
         Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "progress.xml")));
         TutorialData loaded = XmlPath.Load<TutorialData>("progress");
         Assert.True(loaded.isSwing && loaded.isReward && !loaded.isNext);
+        TutorialData bundled = XmlPath.Load<TutorialData>("tutorial");
+        Assert.True(bundled.isSwing && !bundled.isReward);
 
         host.Play("click BtnMenu");
         Assert.NotNull(DebugMenu.Instance);

@@ -106,10 +106,9 @@ public class RulesTests
         Assert.Null(Dialog<UIComingSoon>.Instance);
     }
 
-    [Fact]
-    public void NextLevelAfterStageLastLevelUnlocksAndSavesNextStageAndStopsAtTheLastLevel()
+    /// <summary>A LevelsManager of two stages of two levels each.</summary>
+    private static LevelsManager Levels()
     {
-        Game.Fresh();
         GameObject holder = new GameObject("prefabs");
         holder.SetActive(false);
         GameObject level = new GameObject("level");
@@ -121,6 +120,14 @@ public class RulesTests
             new Stage { levels = new List<LevelController> { prefab, prefab } },
             new Stage { levels = new List<LevelController> { prefab, prefab } },
         };
+        return levels;
+    }
+
+    [Fact]
+    public void NextLevelAfterStageLastLevelUnlocksAndSavesNextStageAndStopsAtTheLastLevel()
+    {
+        Game.Fresh();
+        LevelsManager levels = Levels();
 
         levels.NextLevel();
         levels.NextLevel();
@@ -136,6 +143,28 @@ public class RulesTests
 
         Engine.Reset();
         levels = new GameObject("levels").AddComponent<LevelsManager>();
+        Assert.Equal((1, 1), (levels.GetStageUnlocked(), levels.GetLevelAtStage()));
+    }
+
+    [Fact]
+    public void NextLevelAfterReplayingAnEarlierStageKeepsTheFurthestProgress()
+    {
+        Game.Fresh();
+        LevelsManager levels = Levels();
+        levels.NextLevel();
+        levels.NextLevel();
+
+        levels.SelectStage(0);
+        levels.GoCampaignLevel(0);
+        levels.NextLevel();
+        Assert.Equal((1, 0), (levels.GetStageUnlocked(), levels.GetLevelAtStage()));
+
+        levels.SelectStage(1);
+        levels.GoCampaignLevel(0);
+        levels.NextLevel();
+        levels.SelectStage(0);
+        levels.GoCampaignLevel(1);
+        levels.NextLevel();
         Assert.Equal((1, 1), (levels.GetStageUnlocked(), levels.GetLevelAtStage()));
     }
 

@@ -119,6 +119,14 @@ public class ShopTests
 
         Game.Restart().Play("wait 2");
         Assert.Equal(frame, UnityEngine.Object.FindObjectOfType<SpinController>().slotBoder.position);
+
+        // A saved cooldown counts down one second a second, also after a save in between.
+        Game.Fresh();
+        XmlPrefs.Save("FortunesManager", new FortunesData { turn = 0, second = 10 });
+        host = Game.Restart();
+        FortunesManager.Instance.IncreaseTurn(1);
+        host.Play("wait 1.5");
+        Assert.Equal(9, FortunesManager.Instance.GetFortunesData().second);
     }
 
     [Fact]
@@ -163,6 +171,16 @@ public class ShopTests
         Assert.False(AudiosManager.Instance.background.mute || AudiosManager.Instance.effect.mute);
         Assert.Equal("SoundOn", Icon("BtnSound"));
         Assert.Contains("[sound] sfxClick", log);
+
+        // A looped clip plays again after its length until it is stopped.
+        log = Game.Log(() =>
+        {
+            AudiosManager.Instance.Play(AudioKind.Effect, SoundsManager.Instance.sfxDing, true);
+            host.Play("wait 1.1");
+            AudiosManager.Instance.Stop(AudioKind.Effect);
+            host.Play("wait 3");
+        });
+        Assert.Equal(2, log.Split('\n').Count(line => line.StartsWith("[sound] sfxDing")));
     }
 
     [Fact]

@@ -1,7 +1,8 @@
 /*
  * Stand-in for the engine's built-in components and assets, kept as plain state: physics bodies,
  * colliders and joints (no simulation; Engine.Contact reports a contact as the physics engine
- * would), renderers, animator, audio (PlayOneShot logs the clip), camera, canvas and the assets.
+ * would), renderers, animator, audio (PlayOneShot logs the clip), camera, canvas and the assets,
+ * with the text assets of Resources read from a Resources folder beside the program.
  */
 using System;
 
@@ -166,5 +167,16 @@ namespace UnityEngine
     {
         public TextAsset(string text) => this.text = text;
         public string text { get; }
+    }
+
+    /// <summary>The assets bundled with the game: a text asset is a file of that name, any extension, in the Resources folder.</summary>
+    public static class Resources
+    {
+        public static T Load<T>(string path) where T : Object
+        {
+            string folder = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
+            string[] files = System.IO.Directory.Exists(folder) ? System.IO.Directory.GetFiles(folder, path + ".*") : new string[0];
+            return files.Length == 0 ? null : new TextAsset(System.IO.File.ReadAllText(files[0])) as T;
+        }
     }
 }

@@ -74,7 +74,7 @@ namespace UnityEngine
             foreach (Coroutine co in coroutines.ToArray())
             {
                 if (co.owner.destroyed) coroutines.Remove(co);
-                else if (co.IsDue()) co.Step();
+                else if (co.IsDue() && coroutines.Contains(co)) co.Step();
             }
 
             foreach (Object obj in destroys.ToArray())

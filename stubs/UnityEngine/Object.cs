@@ -146,6 +146,7 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Pending(this, methodName, Time.time + time));
         public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
+        public bool IsInvoking(string methodName) => Engine.invokes.Exists(i => i.owner == this && i.method == methodName);
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -158,6 +159,8 @@ namespace UnityEngine
             co.Step();
             return co;
         }
+
+        public void StopAllCoroutines() => Engine.coroutines.RemoveAll(co => co.owner == this);
     }
 
     public class Transform : Component
