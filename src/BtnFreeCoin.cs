@@ -34,6 +34,7 @@ public class BtnFreeCoin : MonoBehaviour
             return;
         }
 
+        ThisButton.onClick.RemoveAllListeners();
         ThisButton.onClick.AddListener(() => {
             AdmobReward.Show(AdmobController.rewardSample);
             Eventon<AdStates>.EventDynamic += delegate (AdStates states)

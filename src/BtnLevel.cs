@@ -37,6 +37,7 @@ public class BtnLevel : MonoBehaviour
         {
             return;
         }
+        ThisButton.onClick.RemoveListener(ChooseLevel);
         ThisButton.onClick.AddListener(ChooseLevel);
     }
     private void DisplayStar(bool isStatus)
@@ -129,6 +130,7 @@ public class BtnLevel : MonoBehaviour
         {
             txtLevel.text = (levelsManager.GetStageSelecting() * levelsManager.levelOnStage + index + 1).ToString();
             ThisButton.image.sprite = sprUnlocked;
+            ThisButton.interactable = true;
             DisplayStar(true);
         }
     }

@@ -23,7 +23,7 @@ public class BtnMain : MonoBehaviour
     #endregion
 
     #region Methods
-    private void OnEnable()
+    private void Awake()
     {
         if (ThisButton == null)
         {

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class BtnRate : MonoBehaviour
 {
     #region Methods
-    private void OnEnable()
+    private void Awake()
     {
         if (!gameObject.GetComponent<Button>())
         {

@@ -18,6 +18,7 @@ public class BtnRemoveAd : MonoBehaviour
         }
         gameObject.SetActive(true);
 
+        gameObject.GetComponent<Button>().onClick.RemoveAllListeners();
         gameObject.GetComponent<Button>().onClick.AddListener(() => {
             purchase.BuyRemoveAd();
             gameObject.SetActive(false);

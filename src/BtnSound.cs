@@ -49,6 +49,7 @@ public class BtnSound : MonoBehaviour
             ThisButton.image.sprite = sprOff;
         }
 
+        ThisButton.onClick.RemoveAllListeners();
         ThisButton.onClick.AddListener(() => {
             AudiosManager.Instance.OnAudioInverse(AudioKind.All);
             isMute = !isMute;

@@ -1,5 +1,5 @@
 /*
- * Builds a one-axis carousel. On enable it spawns items under a grid behind an empty centre marker
+ * Builds a one-axis carousel. On awake it spawns items under a grid behind an empty centre marker
  * that stays child 0, and then runs a per-frame state machine. A drag or either step button starts
  * an eased fling (Lerp_Move) whose speed drops each frame. When the fling stops, the bar pulls an
  * overshot end back or slides the nearest item onto the centre at a fixed speed. At rest it
@@ -14,8 +14,8 @@ using UnityEngine.EventSystems;
 public class SnapBar : MonoBehaviour, IDragHandler, IPointerDownHandler, IPointerUpHandler
 {
     /// <summary>
-    /// Spacing between neighbouring item centres, in design pixels. Init scales it by the ratio of
-    /// screen size to design size on the scroll axis, and it does so again on each enable.
+    /// Spacing between neighbouring item centres, in design pixels. Init scales it once by the ratio
+    /// of screen size to design size on the scroll axis.
     /// </summary>
     [Header("間隔距離"), Range(0, 2500)]
     public float contentMargin = 200;
@@ -77,10 +77,10 @@ public class SnapBar : MonoBehaviour, IDragHandler, IPointerDownHandler, IPointe
     public static event OnSnap EventSnap;
 
     /// <summary>
-    /// Init runs on every enable, so margin scaling, listener registration and item spawning repeat
-    /// each time the object is re-enabled.
+    /// Init runs once, so margin scaling, listener registration and item spawning are not repeated
+    /// when the object is re-enabled.
     /// </summary>
-    void OnEnable() => Init();
+    void Awake() => Init();
 
     /// <summary>
     /// Motion runs first, so OnContentsSort sees this frame's positions and any switch to None made
@@ -283,18 +283,19 @@ public class SnapBar : MonoBehaviour, IDragHandler, IPointerDownHandler, IPointe
     private void OnSlideButtonControl()
     {
         // Acts only when both buttons are assigned. At the first item btnOlder, which brings lower
-        // indices in, is hidden, and at the last item btnPrev is hidden. At either end the other
-        // button keeps its current state, and both are shown again only at a middle index. With a
-        // single item, the first-item branch wins.
+        // indices in, is hidden, and at the last item btnPrev is hidden; the other button is shown.
+        // At a middle index both are shown. With a single item, the first-item branch wins.
         if (uI.btnOlder != null && uI.btnPrev != null)
         {
             if (snapIndex == 1)
             {
                 uI.btnOlder.gameObject.SetActive(false);
+                uI.btnPrev.gameObject.SetActive(true);
             }
             else if (snapIndex == contentsGrid.childCount - 1)
             {
                 uI.btnPrev.gameObject.SetActive(false);
+                uI.btnOlder.gameObject.SetActive(true);
             }
             else
             {

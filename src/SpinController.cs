@@ -63,6 +63,7 @@ public class SpinController : MonoBehaviour
         slotBoder.gameObject.SetActive(false);
         block.SetActive(false);
 
+        btnStart.onClick.RemoveListener(OnBtnStartClick);
         btnStart.onClick.AddListener(OnBtnStartClick);
     }
     private void OnBtnStartClick()

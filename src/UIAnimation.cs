@@ -31,10 +31,13 @@ public class UIAnimation : MonoBehaviour
             transform.GetChild(0).gameObject.AddComponent<Mask>();
         }
 
-        block = new GameObject("Block");
-        block.transform.SetParent(transform, true);
-        block.AddComponent<Image>();
-        block.GetComponent<Image>().color = Color.clear;
+        if (block == null)
+        {
+            block = new GameObject("Block");
+            block.transform.SetParent(transform, true);
+            block.AddComponent<Image>();
+            block.GetComponent<Image>().color = Color.clear;
+        }
         InAnimation();
     }
 

@@ -48,7 +48,8 @@ public class UIDebugInput : MonoBehaviour
         Eventon<AdStates>.EventDynamic += delegate (AdStates states)
         {
             // Only a Loaded state hides the loading object; every other state leaves it showing.
-            if (states.Equals(AdStates.Loaded) == false)
+            // A destroyed panel's loading object is left alone.
+            if (states.Equals(AdStates.Loaded) == false || loading == null)
             {
                 return;
             }
@@ -122,7 +123,7 @@ public class UIDebugInput : MonoBehaviour
 
     public void ShowNativeDynamic()
     {
-        if (botRect == null)
+        if (topRect == null)
         {
             return;
         }

@@ -5,6 +5,7 @@
  * they rest on: locked stages and levels ignore taps, and the revive screen hands on to the lose screen.
  */
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -151,6 +152,19 @@ public class PlayTests
         Assert.Equal("animCollision", Host.Find("Bird").GetComponent<Animator>().state);
         Assert.Equal(Host.Find("Bird").transform.position, Host.Find("FxDie").transform.position);
         Assert.Contains("[sound] sfxDie", log);
+
+        // A one-way transitor at its end stays as it is.
+        Host.Find("Transitor").GetComponent<Transitor>().isLoop = false;
+        host.Play("frames 40");
+        float side = saw.localScale.x;
+        host.Play("frames 3");
+        Assert.Equal(side, saw.localScale.x);
+
+        // A bot that fell into the death zone comes back and ropes again.
+        Engine.Contact(bot, Host.Find("DeathZone"));
+        Assert.Equal(SpriteState.Die, State(bot));
+        host.Play("wait 3.5");
+        Assert.Equal(SpriteState.Swing, State(bot));
     }
 
     [Fact]
@@ -175,6 +189,13 @@ public class PlayTests
         host.Play("wait 2", "click StageCard", "click BtnLevel 2", "frames 1");
         Assert.Equal("关卡 2", Game.Text("Level"));
         Assert.Equal(60, Inventory.Instance.GetCoin());
+
+        // Stars saved before this level existed: the level's stars are saved all the same.
+        Game.Fresh();
+        XmlPrefs.Save("StarManager", new StarData { stages = new List<StageStar> { new StageStar { levelStar = new List<int>() } } });
+        host = Game.Restart();
+        host.Play("wait 2", "click BtnReady", "touch Stickman Star1", "touch Stickman WinFlag", "wait 3");
+        Assert.Equal(2, StarManager.Instance.GetStar(0, 0));
     }
 
     [Fact]
@@ -256,6 +277,47 @@ public class PlayTests
         Assert.True(Open<UIMain>());
         Assert.Null(UnityEngine.Object.FindObjectOfType<LevelController>());
         Assert.Equal(1.5f, Time.timeScale);
+    }
+
+    /// <summary>Hides the open dialog's panel and shows it again, as closing and reopening it does.</summary>
+    private static void Reopen<T>() where T : Dialog<T>
+    {
+        GameObject panel = Dialog<T>.Instance.transform.GetChild(0).gameObject;
+        panel.SetActive(false);
+        panel.SetActive(true);
+    }
+
+    private static int Count(string log, string start) => log.Split('\n').Count(line => line.StartsWith(start));
+
+    [Fact]
+    public void ReopenedPanelsTakeEachTapOnce()
+    {
+        Game.Fresh();
+        XmlPrefs.Save("LevelsManager", new PlayedData { stageUnlocked = 1 });
+        Host host = Game.Restart();
+        host.Play("click BtnTutorialDone", "wait 2");
+        Reopen<UIMain>();
+        Assert.Equal(4, Host.Find("Grid").transform.childCount);
+        host.Play("click BtnRight", "wait 3");
+        Assert.Equal("3 / 3", Game.Text("Page"));
+        host.Play("click BtnSound");
+        Assert.True(AudiosManager.Instance.background.mute);
+        Assert.Equal(1, Count(host.Logged("click BtnFreeCoin"), "[admob] rewarded video"));
+        Assert.Equal(1, Count(host.Logged("click BtnSpin"), "[activity] showRewardAd 1"));
+        Assert.Equal(1, Count(host.Logged("click BtnRate"), "[open] market"));
+
+        // The grid of stage 2, where level 2 is locked, redrawn for stage 1: each level opens once.
+        host.Play("wait 8", "click BtnClose", "click BtnLeft", "wait 3", "click StageCard 2");
+        Assert.False(Host.Find("BtnLevel", 2).GetComponent<Button>().interactable);
+        LevelsManager.Instance.SelectStage(0);
+        Reopen<UILevel>();
+        host.Play("click BtnLevel 2", "frames 1");
+        Assert.Equal("关卡 2", Game.Text("Level"));
+        Assert.Equal(1, LevelsManager.Instance.transform.childCount);
+
+        host.Play("click BtnReady", "click BtnPause");
+        Reopen<UIPause>();
+        Assert.Equal(1, Count(host.Logged("click BtnHome"), "[activity] showFullAd"));
     }
 
     [Fact]
