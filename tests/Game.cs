@@ -89,6 +89,9 @@ public static class Game
         return log.ToString();
     }
 
+    /// <summary>How many lines of the log start so.</summary>
+    public static int Count(string log, string start) => log.Split('\n').Count(line => line.StartsWith(start));
+
     /// <summary>Runs the commands and returns what they logged.</summary>
     public static string Logged(this Host host, params string[] lines) => Log(() => host.Play(lines));
 

@@ -287,8 +287,6 @@ public class PlayTests
         panel.SetActive(true);
     }
 
-    private static int Count(string log, string start) => log.Split('\n').Count(line => line.StartsWith(start));
-
     [Fact]
     public void ReopenedPanelsTakeEachTapOnce()
     {
@@ -302,9 +300,9 @@ public class PlayTests
         Assert.Equal("3 / 3", Game.Text("Page"));
         host.Play("click BtnSound");
         Assert.True(AudiosManager.Instance.background.mute);
-        Assert.Equal(1, Count(host.Logged("click BtnFreeCoin"), "[admob] rewarded video"));
-        Assert.Equal(1, Count(host.Logged("click BtnSpin"), "[activity] showRewardAd 1"));
-        Assert.Equal(1, Count(host.Logged("click BtnRate"), "[open] market"));
+        Assert.Equal(1, Game.Count(host.Logged("click BtnFreeCoin"), "[admob] rewarded video"));
+        Assert.Equal(1, Game.Count(host.Logged("click BtnSpin"), "[activity] showRewardAd 1"));
+        Assert.Equal(1, Game.Count(host.Logged("click BtnRate"), "[open] market"));
 
         // The grid of stage 2, where level 2 is locked, redrawn for stage 1: each level opens once.
         host.Play("wait 8", "click BtnClose", "click BtnLeft", "wait 3", "click StageCard 2");
@@ -317,7 +315,7 @@ public class PlayTests
 
         host.Play("click BtnReady", "click BtnPause");
         Reopen<UIPause>();
-        Assert.Equal(1, Count(host.Logged("click BtnHome"), "[activity] showFullAd"));
+        Assert.Equal(1, Game.Count(host.Logged("click BtnHome"), "[activity] showFullAd"));
     }
 
     [Fact]

@@ -109,7 +109,7 @@ public class ShopTests
         Host host = Game.MainScreen();
         string log = host.Logged("click BtnSpin", "wait 8");
         Assert.Contains("[activity] showRewardAd 1", log);
-        Assert.True(log.Split('\n').Count(line => line.StartsWith("[sound] sfxDing")) >= 12);
+        Assert.True(Game.Count(log, "[sound] sfxDing") >= 12);
 
         Vector3 frame = Host.Find("Frame").transform.position;
         Transform slot = Enumerable.Range(1, 6).Select(k => Host.Find("Slot", k).transform).Single(t => t.position == frame);
@@ -180,7 +180,7 @@ public class ShopTests
             AudiosManager.Instance.Stop(AudioKind.Effect);
             host.Play("wait 3");
         });
-        Assert.Equal(2, log.Split('\n').Count(line => line.StartsWith("[sound] sfxDing")));
+        Assert.Equal(2, Game.Count(log, "[sound] sfxDing"));
     }
 
     [Fact]
