@@ -22,8 +22,6 @@ public class CanvasRenderMode : MonoBehaviour
     }
     public RenderMode mode;
 
-    // Module
-
     void OnEnable()
     {
         if (ThisCanvas == null)

@@ -24,8 +24,6 @@ public class UIDebugInput : MonoBehaviour
     [Header("Loading!")]
     public GameObject loading;
 
-    // Module
-
     void OnEnable()
     {
         Init();
@@ -59,8 +57,6 @@ public class UIDebugInput : MonoBehaviour
 
     void LoadNativeContent()
     {
-        // ADS MOD
-
         if (quadLogo != null)
         {
             quadLogo.material.mainTexture = AdmobNative.adChoicesLogoTexture;
@@ -189,36 +185,26 @@ public class UIDebugInput : MonoBehaviour
 
     public void RequestNative()
     {
-        // ADS MOD
-
         AdmobNative.Request();
     }
 
     public void ShowBanner()
     {
-        // ADS MOD
-
         AdmobBanner.Show(AdmobController.bannerSample);
     }
 
     public void HideBanner()
     {
-        // ADS MOD
-
         AdmobBanner.Hide(AdmobController.bannerSample);
     }
 
     public void ShowInters()
     {
-        // ADS MOD
-
         AdmobInters.Show(AdmobController.intersSample);
     }
 
     public void ShowReward()
     {
-        // ADS MOD
-
         UIDebugReward.Show();
     }
 }

@@ -21,8 +21,6 @@ public class UIDebugReward : Dialog<UIDebugReward>
         Close();
     }
 
-    // Module
-
     void OnEnable()
     {
         OnDisplay();
@@ -65,8 +63,6 @@ public class UIDebugReward : Dialog<UIDebugReward>
     {
         Hide();
     }
-
-    // ADS MOD
 
     public void ShowAdmobReward()
     {

@@ -18,8 +18,6 @@ public class UnifiedNativeAdSample : MonoBehaviour
 
     public GameObject nativeTemplate;
 
-    // Module
-
     void OnEnable()
     {
         Eventon<AdStates>.EventStatic += GetContents;

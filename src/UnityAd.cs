@@ -13,8 +13,6 @@ public abstract class UnityAd : MonoBehaviour
     private string gameId = "1234567"; // AndroidGameId
     private string rewardId = "rewardedVideo"; // AndroidRewardedVideo
 
-    // Module
-
     void Start()
     {
         InitializeAppId();

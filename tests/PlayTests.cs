@@ -1,8 +1,8 @@
 /*
  * Play through the example's scene: launch, the main screen's stage carousel, the level grid, the
  * ready screen and a level's play (rope, stars, spring tutorial, bots and moving parts), winning and
- * the next level, losing and replay, pause, and the back key (JOBS.md 1-7 and 19), with the rules
- * they rest on: locked stages and levels ignore taps, and the revive screen hands on to the lose screen.
+ * the next level, losing and replay, pause, and the back key, with the rules they rest on: locked
+ * stages and levels ignore taps, and the revive screen hands on to the lose screen.
  */
 using System;
 using System.Collections.Generic;

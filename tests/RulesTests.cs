@@ -1,5 +1,5 @@
 /*
- * The rules that the game's new pieces rest on: the dialog stack and its back key, the move to the
+ * The rules that the game rests on: the dialog stack and its back key, the move to the
  * next stage, the one-shot event handler and the preferences that outlive a restart.
  */
 using System.Collections.Generic;

@@ -1,7 +1,7 @@
 /*
- * The shop and what surrounds it, from the main screen: skins (job 8), coins and coin packs (9),
- * free coins (10), the lucky wheel (11), remove ads (12), sound (13), rate and privacy (14) and
- * the saved progress with its wipe (18); then buying without coins and the hidden rewarded entries.
+ * The shop and what surrounds it, from the main screen: skins, coins and coin packs, free coins,
+ * the lucky wheel, remove ads, sound, rate and privacy and the saved progress with its wipe; then
+ * buying without coins and the hidden rewarded entries.
  */
 using System;
 using System.Linq;
