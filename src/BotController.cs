@@ -56,12 +56,12 @@ public class BotController : ToggleBehaviour
 	protected override void OnAppear()
 	{
 		Body2DEffector.ChangeType(ThisBody, BodyType.Static);
-		Eventon<GameState>.EventStatic+=new Eventon<GameState>.Delegate<GameState>(OnGameStateControl);
+		Eventon<GameState>.EventStatic+=OnGameStateControl;
 	}
 
 	protected override void OnCyclic() { ClampVelocity(); }
 
-	protected override void OnDisappear() { Eventon<GameState>.EventStatic-=new Eventon<GameState>.Delegate<GameState>(OnGameStateControl); }
+	protected override void OnDisappear() { Eventon<GameState>.EventStatic-=OnGameStateControl; }
 
 	void Init()
 	{

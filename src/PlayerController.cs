@@ -62,8 +62,8 @@ public class PlayerController : ToggleBehaviour
 	protected override void OnAppear()
 	{
 		Body2DEffector.ChangeType(ThisBody, BodyType.Static);
-		Eventon<GameState>.EventStatic+=new Eventon<GameState>.Delegate<GameState>(OnGameStateControl);
-		Eventon<PlayerMove>.EventStatic+=new Eventon<PlayerMove>.Delegate<PlayerMove>(OnMove);
+		Eventon<GameState>.EventStatic+=OnGameStateControl;
+		Eventon<PlayerMove>.EventStatic+=OnMove;
 	}
 
 	protected override void OnCyclic()
@@ -75,8 +75,8 @@ public class PlayerController : ToggleBehaviour
 
 	protected override void OnDisappear()
 	{
-		Eventon<GameState>.EventStatic-=new Eventon<GameState>.Delegate<GameState>(OnGameStateControl);
-		Eventon<PlayerMove>.EventStatic-=new Eventon<PlayerMove>.Delegate<PlayerMove>(OnMove);
+		Eventon<GameState>.EventStatic-=OnGameStateControl;
+		Eventon<PlayerMove>.EventStatic-=OnMove;
 	}
 
 	void Init()

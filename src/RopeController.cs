@@ -41,7 +41,7 @@ public class RopeController : ToggleBehaviour
 
 	protected override void OnAppear()
 	{
-		Eventon<GameState>.EventStatic+=new Eventon<GameState>.Delegate<GameState>(OnGameStateControl);
+		Eventon<GameState>.EventStatic+=OnGameStateControl;
 	}
 
 	protected override void OnCyclic()
@@ -50,7 +50,7 @@ public class RopeController : ToggleBehaviour
 		Cling();
 	}
 
-	protected override void OnDisappear() { Eventon<GameState>.EventStatic-=new Eventon<GameState>.Delegate<GameState>(OnGameStateControl); }
+	protected override void OnDisappear() { Eventon<GameState>.EventStatic-=OnGameStateControl; }
 
 	void OnGameStateControl(GameState param)
 	{

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Xml.Serialization;
 using UnityEngine;
@@ -34,14 +33,14 @@ public static class XmlPath
             {
                 obj = xml.Deserialize(r);
             }
-            return (T)Convert.ChangeType(obj, typeof(T));
+            return (T)obj;
         }
 
         //編譯路徑
         TextReader t = new StringReader(Resources.Load<TextAsset>(fileName).text);
         object objs = xml.Deserialize(t);
         t.Close();
-        return (T)Convert.ChangeType(objs, typeof(T));
+        return (T)objs;
     }
     /// <summary>
     /// 保存

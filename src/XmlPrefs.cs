@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Xml.Serialization;
 using UnityEngine;
@@ -18,7 +17,7 @@ public static class XmlPrefs
         xml = new XmlSerializer(typeof(T));
 
         StringReader s = new StringReader(PlayerPrefs.GetString(key));
-        return (T)Convert.ChangeType(xml.Deserialize(s), typeof(T));
+        return (T)xml.Deserialize(s);
     }
 
     /// <summary>
