@@ -38,8 +38,7 @@ public static class AdmobBanner {
         Banner.Hide(placement.id);
     }
     public static void Request() {
-        var list = placements;
-        for (int i = 0; i < list.Count; i++) OnRequest(list[i]);
+        for (int i = 0; i < placements.Count; i++) OnRequest(placements[i]);
     }
     public static void Destroy(BannerPlacement placement) {
         if (!AdController.IsConnecting()) return;

@@ -55,20 +55,8 @@ public class AdmobController : MonoBehaviour {
         // Each enable makes new placement objects. Registration compares by reference, so enabling
         // again adds them beside the earlier ones.
         AdmobBanner.Init(bannerSample = new BannerPlacement() { id = bannerSampleID });
-        {
-            var i = new IntersPlacement() { id = intersSampleID };
-            intersSample = i;
-            AdmobInters.Init(i);
-        }
-        {
-            var i = new RewardPlacement() { id = rewardSampleID };
-            rewardSample = i;
-            AdmobReward.Init(i);
-        }
-        {
-            var i = new NativePlacement() { id = nativeSampleID };
-            nativeSample = i;
-            AdmobNative.Init(i);
-        }
+        AdmobInters.Init(intersSample = new IntersPlacement() { id = intersSampleID });
+        AdmobReward.Init(rewardSample = new RewardPlacement() { id = rewardSampleID });
+        AdmobNative.Init(nativeSample = new NativePlacement() { id = nativeSampleID });
     }
 }

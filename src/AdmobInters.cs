@@ -46,8 +46,7 @@ public static class AdmobInters {
 
     }
     public static void Request() {
-        var list = placements;
-        for (int i = 0; i < list.Count; i++) OnRequest(list[i]);
+        for (int i = 0; i < placements.Count; i++) OnRequest(placements[i]);
     }
     /// <summary>
     /// Null until the first Show that gets past the removal check.

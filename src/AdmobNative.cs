@@ -37,7 +37,6 @@ public static class AdmobNative {
         callToActionText = GetCallToActionText();
         iconTexture = GetIconTexture();
         adChoicesLogoTexture = GetAdChoicesLogoTexture();
-        imagesTexture = new List<Texture2D>();
         imagesTexture = GetImageTextures();
         // Sent after every field is filled, so code reacting to Loaded reads complete content.
         AdController.OnAdState(AdStates.Loaded);

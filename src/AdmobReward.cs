@@ -45,8 +45,7 @@ public static class AdmobReward {
         }
     }
     public static void Request() {
-        var list = placements;
-        for (int i = 0; i < list.Count; i++) OnRequest(list[i]);
+        for (int i = 0; i < placements.Count; i++) OnRequest(placements[i]);
     }
     public static RewardPlacement GetSavedPlacement() {
         return savedPlacement;

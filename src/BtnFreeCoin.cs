@@ -57,8 +57,7 @@ public class BtnFreeCoin : MonoBehaviour
         {
             return;
         }
-        int rand = Random.Range(values[0], values[values.Length - 1]);
-        reward  = rand;
+        reward = Random.Range(values[0], values[values.Length - 1]);
         txtReward.text = "+" + reward;
     }
     #endregion

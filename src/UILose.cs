@@ -88,10 +88,9 @@ public class UILose : Dialog<UILose>
 	{
 		if (nativeRoot == null || AdNativeController.Instance == null) { return; }
 		AdNativeController adController = AdNativeController.Instance;
-		NativeKind nativeKind = NativeKind.Dynamic;
 		NativeOrders orders = new NativeOrders()
 		{
-			kind = nativeKind,
+			kind = NativeKind.Dynamic,
 			parent = nativeRoot,
 			delay = 0.2f,
 		};

@@ -68,10 +68,9 @@ public class UIReady : Dialog<UIReady>
 		AdNativeController adController = AdNativeController.Instance;
 
 		if (Singleton<TutorialsManager>.Instance.GetData().isReward == false) { return; }
-		NativeKind nativeKind = NativeKind.Banner;
 		NativeOrders orders = new NativeOrders()
 		{
-			kind = nativeKind,
+			kind = NativeKind.Banner,
 			parent = nativeRoot,
 			delay = 0.2f,
 

@@ -12,8 +12,7 @@ public static class XmlPath
     /// <returns></returns>
     public static string GetPath()
     {
-        string dir = Application.persistentDataPath + "/";
-        return dir;
+        return Application.persistentDataPath + "/";
     }
 
     /// <summary>
