@@ -26,10 +26,10 @@ public class Background : MonoBehaviour
             return;
         }
 
-        BackgroundsManager background = BackgroundsManager.Instance;
+        BackgroundsManager backgroundsManager = BackgroundsManager.Instance;
         int index = LevelsManager.Instance.GetStageSelecting();
 
-        ThisRenderer.sprite = background.GetBackgroundSprite(index);
+        ThisRenderer.sprite = backgroundsManager.GetBackgroundSprite(index);
     }
     #endregion
 }

@@ -30,7 +30,7 @@ public class BtnMap : MonoBehaviour
             return;
         }
 
-        BackgroundsManager background = BackgroundsManager.Instance;
+        BackgroundsManager backgroundsManager = BackgroundsManager.Instance;
         LevelsManager levelsManager = LevelsManager.Instance;
 
         for (int i = 0; i < transform.parent.childCount; i++)
@@ -43,7 +43,7 @@ public class BtnMap : MonoBehaviour
             if (transform.parent.GetChild(i).Equals(transform))
             {
                 index = i - 1;
-                imgPreview.sprite = background.GetPreviewSprite(index);
+                imgPreview.sprite = backgroundsManager.GetPreviewSprite(index);
 
                 if (levelsManager.stages.Count <= index || levelsManager.stages[index].levels.Count <= 0)
                 {

@@ -32,8 +32,8 @@ public class Destroyer : MonoBehaviour
             return;
         }
 
-        LevelsManager controller = Singleton<LevelsManager>.Instance;
-        transform.position = new Vector3(transform.position.x, transform.position.y, 1 * controller.levelScale);
+        LevelsManager levelsManager = Singleton<LevelsManager>.Instance;
+        transform.position = new Vector3(transform.position.x, transform.position.y, 1 * levelsManager.levelScale);
     }
     private void OnTriggerEnter2D(Collider2D other)
     {

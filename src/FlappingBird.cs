@@ -83,8 +83,8 @@ public class FlappingBird : ToggleBehaviour
         }
 
         var objectPool = ObjectPool.Instance;
-        var controller = Singleton<LevelsManager>.Instance;
-        objectPool.Use(ObjectKind.FxDie, transform, controller.levelScale, false, false);
+        var levelsManager = Singleton<LevelsManager>.Instance;
+        objectPool.Use(ObjectKind.FxDie, transform, levelsManager.levelScale, false, false);
 
         if (AudiosManager.Instance == null || Singleton<SoundsManager>.Instance == null)
         {

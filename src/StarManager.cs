@@ -27,17 +27,17 @@ public class StarManager : Singleton<StarManager>
         if (Singleton<LevelsManager>.Instance == null)
             return;
 
-        LevelsManager starManager = Singleton<LevelsManager>.Instance;
+        LevelsManager levelsManager = Singleton<LevelsManager>.Instance;
 
         data = new StarData();
         data.stages = new List<StageStar>();
 
-        for (int i = 0; i < starManager.stages.Count; i++)
+        for (int i = 0; i < levelsManager.stages.Count; i++)
         {
             StageStar stage = new StageStar();
             stage.levelStar = new List<int>();
 
-            for (int j = 0; j < starManager.stages[i].levels.Count; j++)
+            for (int j = 0; j < levelsManager.stages[i].levels.Count; j++)
             {
                 stage.levelStar.Add(0);
             }
@@ -72,12 +72,12 @@ public class StarManager : Singleton<StarManager>
         if (Singleton<LevelsManager>.Instance == null)
             return;
 
-        LevelsManager starManager = Singleton<LevelsManager>.Instance;
+        LevelsManager levelsManager = Singleton<LevelsManager>.Instance;
 
-        if (value <= data.stages[starManager.GetStageSelecting()].levelStar[starManager.GetLevelSelecting()])
+        if (value <= data.stages[levelsManager.GetStageSelecting()].levelStar[levelsManager.GetLevelSelecting()])
             return;
 
-        data.stages[starManager.GetStageSelecting()].levelStar[starManager.GetLevelSelecting()] = value;
+        data.stages[levelsManager.GetStageSelecting()].levelStar[levelsManager.GetLevelSelecting()] = value;
         Save();
     }
     //Getter

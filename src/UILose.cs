@@ -87,7 +87,7 @@ public class UILose : Dialog<UILose>
 	void UseNative()
 	{
 		if (nativeRoot == null || AdNativeController.Instance == null) { return; }
-		AdNativeController adController = AdNativeController.Instance;
+		AdNativeController nativeController = AdNativeController.Instance;
 		NativeOrders orders = new NativeOrders()
 		{
 			kind = NativeKind.Dynamic,
@@ -95,7 +95,7 @@ public class UILose : Dialog<UILose>
 			delay = 0.2f,
 		};
 
-		adController.Show(orders);
+		nativeController.Show(orders);
 	}
 
 

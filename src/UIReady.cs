@@ -65,7 +65,7 @@ public class UIReady : Dialog<UIReady>
 	void UseNative()
 	{
 		if (nativeRoot == null || AdNativeController.Instance == null || Singleton<TutorialsManager>.Instance == null) { return; }
-		AdNativeController adController = AdNativeController.Instance;
+		AdNativeController nativeController = AdNativeController.Instance;
 
 		if (Singleton<TutorialsManager>.Instance.GetData().isReward == false) { return; }
 		NativeOrders orders = new NativeOrders()
@@ -76,6 +76,6 @@ public class UIReady : Dialog<UIReady>
 
 		};
 
-		adController.Show(orders);
+		nativeController.Show(orders);
 	}
 }
